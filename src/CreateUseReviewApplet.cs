@@ -6,7 +6,6 @@ using Welririx.Core;
 using Welririx.Core.AccessControl;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.Core.ServerApplication;
 using Welririx.CDR.Use;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;

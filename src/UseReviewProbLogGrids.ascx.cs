@@ -16,8 +16,6 @@ namespace Welririx.CDR.Use
 	using Welririx.Core.Security;
 	using Welririx.Core.UserServices;
 	using Welririx.Core.UserServices.Framework;
-	using Welririx.Core.ServerApplication;
-	using Welririx.Core.ServerApplication.Framework;
 	using Welririx.UI.Web.Navigation;
 	using Welririx.Unity.Search;
 	using Welririx.CDR;

@@ -21,8 +21,6 @@ namespace Welririx.CDR.Use
 	using Welririx.Core.UserServices;
 	using Welririx.Core.UserServices.Framework;
 	using Welririx.Config;
-	using Welririx.Core.ServerApplication;
-	using Welririx.Core.ServerApplication.Framework;
 	using Welririx.Resources;
 	using Welririx.UI.Web.PanelManager;
 	using Welririx.UI.Web.Slots;

@@ -20,8 +20,6 @@ using Welririx.Core.Configuration.Framework;
 using Welririx.Core.Data.Framework;
 using Welririx.Core.Search;
 using Welririx.Core.Security;
-using Welririx.Core.ServerApplication;
-using Welririx.Core.ServerApplication.Framework;
 using Welririx.Core.UserServices;
 using Welririx.Core.UserServices.Framework;
 using Welririx.Core.Collection.Framework;

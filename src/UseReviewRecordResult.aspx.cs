@@ -1157,7 +1157,7 @@ namespace Welririx.CDR.Use
                         if (accessId != 0 && accessId != 1)//not top level or unnassigned
                         {
                             string sAccessPath = "";
-                            Result accPathResult = CurrentUser.GetAccPath(accessId, ref sAccessPath);
+                            Result accPathResult = CurrentUser.GetAccPath(accessId, out sAccessPath);
                             if (accPathResult.IsSuccess)
                             {
                                 int indexOf = sAccessPath.LastIndexOf("/");
@@ -1197,7 +1197,7 @@ namespace Welririx.CDR.Use
                         if (accessId != 0 && accessId != 1)//not top level or unnassigned
                         {
                             string sAccessPath = "";
-                            Result accPathResult = CurrentUser.GetAccPath(accessId, ref sAccessPath);
+                            Result accPathResult = CurrentUser.GetAccPath(accessId, out sAccessPath);
                             if (accPathResult.IsSuccess)
                             {
                                 int indexOf = sAccessPath.LastIndexOf("/");

@@ -1,0 +1,105 @@
+// Stand-in for the maker's web platform (Welririx.UI.Web): reads and writes component members by
+// path, for the controls' Bind attributes and the grids' columns.
+using System;
+using System.Globalization;
+using System.Reflection;
+using Welririx.Core.Business;
+
+namespace Welririx.UI.Web
+{
+	/// <summary>Reads and writes a member path such as "ReviewType.Code" of an object.</summary>
+	public static class Binder
+	{
+		private static PropertyInfo Property(object target, string name)
+		{
+			return target == null ? null : target.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+		}
+
+		public static object Get(object target, string path)
+		{
+			foreach (string seg in path.Split('.'))
+			{
+				PropertyInfo p = Property(target, seg);
+				if (p == null) return null;
+				target = p.GetValue(target, null);
+			}
+			return target;
+		}
+
+		public static void Set(object target, string path, object value)
+		{
+			string[] segs = path.Split('.');
+			for (int i = 0; i < segs.Length - 1 && target != null; i++)
+			{
+				PropertyInfo p = Property(target, segs[i]);
+				target = p == null ? null : p.GetValue(target, null);
+			}
+			PropertyInfo last = Property(target, segs[segs.Length - 1]);
+			if (last == null || !last.CanWrite) return;
+			last.SetValue(target, Convert(value, last.PropertyType), null);
+		}
+
+		/// <summary>A posted or typed value as the given type; blank text is the type's empty value.</summary>
+		public static object Convert(object value, Type type)
+		{
+			Type inner = Nullable.GetUnderlyingType(type);
+			Type t = inner ?? type;
+			if (value != null && t.IsInstanceOfType(value)) return value;
+			string text = Welririx.Core.Converter.CastToString(value).Trim();
+			if (t == typeof(string)) return Welririx.Core.Converter.CastToString(value);
+			if (text.Length == 0) return inner != null || !t.IsValueType ? null : t == typeof(DateTime) ? DateTime.MinValue : Activator.CreateInstance(t);
+			if (t == typeof(DateTime)) return DateTime.Parse(text, CultureInfo.InvariantCulture);
+			if (t == typeof(bool)) return text == "true" || text == "on" || text == "1";
+			if (t.IsEnum) return Enum.Parse(t, text, true);
+			if (t == typeof(object)) return text;
+			return System.Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>A value as the text a control shows: dates without a time show the date only.</summary>
+		public static string Format(object value)
+		{
+			if (value == null) return "";
+			if (value is DateTime)
+			{
+				DateTime d = (DateTime)value;
+				if (d == DateTime.MinValue) return "";
+				return d.TimeOfDay == TimeSpan.Zero ? d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : d.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
+			}
+			if (value is double) return ((double)value).ToString(CultureInfo.InvariantCulture);
+			if (value is IComponent) return Format(((IComponent)value).PrimaryKey);
+			string s = Welririx.Core.Converter.CastToString(value);
+			return s.Trim().Length == 0 ? "" : s;
+		}
+
+		private static FieldMap FieldAt(EntityMap map, string path)
+		{
+			string[] segs = path.Split('.');
+			FieldMap f = null;
+			for (int i = string.Equals(segs[0], map.Name, StringComparison.OrdinalIgnoreCase) ? 1 : 0; i < segs.Length; i++)
+			{
+				if (map == null || !map.Fields.TryGetValue(segs[i], out f)) return null;
+				map = f.Kind == FieldKind.Value ? null : EntityMap.For(f.Kind == FieldKind.Reference ? f.Type : EntityMap.ItemTypeOf(f.Type));
+			}
+			return f;
+		}
+
+		/// <summary>The type of the member a path ends at (a reference's key type for a reference).</summary>
+		public static Type TypeAt(EntityMap map, string path)
+		{
+			FieldMap f = FieldAt(map, path);
+			if (f == null) return typeof(string);
+			return f.Kind == FieldKind.Reference ? EntityMap.For(f.Type).KeyField.Type : f.Type;
+		}
+
+		/// <summary>True when a path ends at a reference or at a reference's key.</summary>
+		public static bool IsReferencePath(EntityMap map, string path)
+		{
+			FieldMap f = FieldAt(map, path);
+			if (f == null) return false;
+			if (f.Kind == FieldKind.Reference) return true;
+			int dot = path.LastIndexOf('.');
+			FieldMap owner = dot < 0 ? null : FieldAt(map, path.Substring(0, dot));
+			return owner != null && owner.Kind == FieldKind.Reference && EntityMap.For(owner.Type).KeyField == f;
+		}
+	}
+}
