@@ -19,26 +19,30 @@ namespace Welririx.Core.Data
 		[ThreadStatic] private static SqliteConnection t_Connection;
 		[ThreadStatic] private static SqliteTransaction t_Transaction;
 		private static string s_Path;
+		private static string s_Folder;
 
-		/// <summary>The folder that holds schema.sql and seed.sql.</summary>
+		/// <summary>The folder that holds schema.sql and seed.sql (App_Data of the web root).</summary>
 		public static string DataFolder
 		{
 			get
 			{
+				if (s_Folder != null) return s_Folder;
 				string root = System.Web.HttpRuntime.AppDomainAppPath;
 				if (string.IsNullOrEmpty(root)) root = AppDomain.CurrentDomain.BaseDirectory;
 				return Path.Combine(root, "App_Data");
 			}
+			set { s_Folder = value; }
 		}
 
-		/// <summary>The database file: the Database app setting under App_Data, or use.db.</summary>
+		/// <summary>The database file under App_Data: the WELRIRIX_DB environment variable, else the
+		/// Database app setting, else use.db.</summary>
 		public static string FilePath
 		{
 			get
 			{
 				if (s_Path == null)
 				{
-					string name = ConfigurationManager.AppSettings["Database"];
+					string name = Environment.GetEnvironmentVariable("WELRIRIX_DB") ?? ConfigurationManager.AppSettings["Database"];
 					s_Path = Path.Combine(DataFolder, string.IsNullOrEmpty(name) ? "use.db" : name);
 				}
 				return s_Path;
