@@ -719,14 +719,13 @@ namespace Welririx.CDR.Use
 									{
 										if(element.Column.Bind.CompareTo("ReviewType.Code") == 0)
 										{
-											// Code and description are both written to the same
-											// source control. Description follows code in a row,
-											// so the description usually ends up in the control.
+											// The code goes to the source control, the description
+											// to the description box.
 											SetControlValue(strSourceId, element.Value.ToString());
 										}
 										if(element.Column.Bind.CompareTo("ReviewType.Description") == 0)
 										{
-											SetControlValue(strSourceId, element.Value.ToString());
+											SetControlValueContaining("ebReviewDescription", element.Value.ToString());
 										}
 										else if(element.Column.Bind.CompareTo("ReviewType.ReviewTypeKey") == 0)
 										{

@@ -57,6 +57,21 @@ namespace Welririx.CDR.Use.Tests
 			Root = "http://127.0.0.1:" + port;
 		}
 
+		/// <summary>The first value of a query on the program's database.</summary>
+		public string Scalar(string sql)
+		{
+			using (Mono.Data.Sqlite.SqliteConnection cn = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + DbFile + ";Version=3;"))
+			{
+				cn.Open();
+				using (Mono.Data.Sqlite.SqliteCommand cmd = cn.CreateCommand())
+				{
+					cmd.CommandText = sql;
+					object v = cmd.ExecuteScalar();
+					return v == null || v is DBNull ? null : Convert.ToString(v);
+				}
+			}
+		}
+
 		public void Dispose()
 		{
 			Process.Start("kill", "-INT " + m_Process.Id).WaitForExit();
@@ -108,7 +123,13 @@ namespace Welririx.CDR.Use.Tests
 			return m.Success ? Attr(m.Value, "value") ?? "" : null;
 		}
 
-		public bool Has(string text) { return Html.Contains(text); }
+		public bool Has(string text) { return Html.Contains(WebUtility.HtmlEncode(text)); }
+
+		/// <summary>The texts of the message boxes and validation messages shown.</summary>
+		public List<string> Messages()
+		{
+			return Regex.Matches(Html, "class=\"(?:msgbox[^\"]*|validation)\"[^>]*>([^<]*)<").Cast<Match>().Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
+		}
 
 		/// <summary>The keys of a grid's rows, in order.</summary>
 		public List<string> Rows(string gridId)

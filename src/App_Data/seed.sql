@@ -17,8 +17,10 @@ INSERT INTO ACCESSITEM VALUES
  (3, 'CDR/Use/Application Types/Sign/Review/BLD/Create Review/Create Review'),
  (4, 'CDR/Use/Application Types/Sign/Review/BLG/Create Review/Create Review'),
  (5, 'CDR/Use/Application Types/Zoning Permit/Review/FIR/Create Review/Create Review'),
+ (10, 'CDR/Use/Application Types/Sign/Review/FIR/Create Review/Create Review'),
  (6, 'CDR/Use/Status Codes/Review/Create Review/Create/Status/REVIEW'),
  (7, 'CDR/Use/Status Codes/Review/Create Review/Create/Status/OPEN'),
+ (11, 'CDR/Use/Status Codes/Review/Create Review/Create/Status/APPROVED'),
  (8, 'CDR/Use/Review Detail Types/Site Visit Notes/View'),
  (9, 'CDR/Use/Application Detail Types/Signage Plan/View');
 INSERT INTO APPLICATIONTYPE VALUES (2, 'Sign'), (3, 'Zoning Permit');

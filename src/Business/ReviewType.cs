@@ -96,7 +96,7 @@ namespace Welririx.CDR.Use
 		static ReviewType()
 		{
 			new EntityMap(typeof(ReviewType), "ReviewType", "USEREVIEWTYPE")
-				.Key<int>("ReviewTypeKey", "REVIEWTYPEKEY").Field<string>("Code", "CODE").Field<string>("Description", "DESCRIPTION")
+				.Key<int>("ReviewTypeKey", "REVIEWTYPEKEY").Field<string>("Code", "CODE").Id("Code").Field<string>("Description", "DESCRIPTION")
 				.Ref<UseApplicationType>("ApplicationType", "APTYPEKEY");
 		}
 

@@ -315,6 +315,23 @@ namespace Welririx.Core.Business
 			return LoadWhere(Map.Fields[Map.IdProperty].Column + " = @p0", new List<object> { id });
 		}
 
+		/// <summary>
+		/// Makes the component the one with the ID that was set (as when a page's box names a record
+		/// by its code): loaded when it exists, else empty but for the ID.
+		/// </summary>
+		public void ResolveID()
+		{
+			object id;
+			m_Values.TryGetValue(Map.IdProperty, out id);
+			Clear();
+			m_Values[Map.IdProperty] = id;
+			if (Converter.CastToString(id).Trim().Length > 0 && LoadByID().IsNoDataFound)
+			{
+				Clear();
+				m_Values[Map.IdProperty] = id;
+			}
+		}
+
 		/// <summary>Loads the first component that meets the conditions.</summary>
 		public virtual Result Load(DBOperativeCollection ops)
 		{

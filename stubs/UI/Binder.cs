@@ -37,6 +37,11 @@ namespace Welririx.UI.Web
 			PropertyInfo last = Property(target, segs[segs.Length - 1]);
 			if (last == null || !last.CanWrite) return;
 			last.SetValue(target, Convert(value, last.PropertyType), null);
+			BusinessComponent comp = target as BusinessComponent;
+			if (comp != null && string.Equals(comp.Map.IdProperty, last.Name, StringComparison.OrdinalIgnoreCase))
+			{
+				comp.ResolveID();
+			}
 		}
 
 		/// <summary>A posted or typed value as the given type; blank text is the type's empty value.</summary>

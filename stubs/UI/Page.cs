@@ -24,6 +24,7 @@ namespace Welririx.UI.Web.Controls
 		private bool m_Redirected;
 		private readonly List<string> m_Invalid = new List<string>();
 		private readonly List<CmdShowMessageBox> m_Messages = new List<CmdShowMessageBox>();
+		private string m_Header = "";
 
 		/// <summary>The moniker of the applet behind the page.</summary>
 		public string Applet { get; set; }
@@ -431,7 +432,7 @@ namespace Welririx.UI.Web.Controls
 			{
 				html += "<div class=\"msgbox " + m.Type.ToString().ToLowerInvariant() + "\">" + HttpUtility.HtmlEncode(m.Message) + "</div>";
 			}
-			if (Form != null) Form.Controls.AddAt(0, new LiteralControl(html));
+			m_Header = html;
 		}
 
 		private void Apply(object cmd)
@@ -493,9 +494,15 @@ namespace Welririx.UI.Web.Controls
 			}
 		}
 
+		/// <summary>Renders the page with the title and the message boxes at the top of its form.</summary>
 		protected override void Render(HtmlTextWriter writer)
 		{
-			if (!m_Redirected) base.Render(writer);
+			if (m_Redirected) return;
+			System.IO.StringWriter text = new System.IO.StringWriter();
+			base.Render(new HtmlTextWriter(text));
+			string html = text.ToString();
+			System.Text.RegularExpressions.Match form = System.Text.RegularExpressions.Regex.Match(html, "<form[^>]*>");
+			writer.Write(form.Success ? html.Insert(form.Index + form.Length, m_Header) : m_Header + html);
 		}
 		#endregion
 	}

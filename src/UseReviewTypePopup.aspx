@@ -1,0 +1,12 @@
+<%@ Page Language="C#" Inherits="Welririx.UI.Web.Controls.Page" %>
+<html><head><title>Review Types</title></head><body><form id="form1" runat="server">
+  <w:NavigationBar ID="nbPopup" runat="server">
+    <w:Button ID="btSelect" runat="server" Text="Select" Method="OnPopupSelect" />
+    <w:Button ID="btClose" runat="server" Text="Close" Method="OnPopupClose" />
+  </w:NavigationBar>
+  <w:Grid ID="gItems" runat="server" Bind="Items" MultiSelect="false" Caption="Review Types">
+    <w:GridColumn ID="gcCode" runat="server" Caption="Code" Bind="ReviewType.Code" />
+    <w:GridColumn ID="gcDescription" runat="server" Caption="Description" Bind="ReviewType.Description" />
+    <w:GridColumn ID="gcKey" runat="server" Caption="Key" Bind="ReviewType.ReviewTypeKey" HideAlways="true" />
+  </w:Grid>
+</form></body></html>
