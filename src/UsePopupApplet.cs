@@ -21,6 +21,14 @@ namespace Welririx.CDR.Use
 		#endregion
 
 		/// <summary>
+		/// ID of the grid of the popup's page.
+		/// </summary>
+		protected virtual string GridId
+		{
+			get { return m_GRID; }
+		}
+
+		/// <summary>
 		/// Loads the list and opens the popup page.
 		/// </summary>
 		protected Result OpenList(IComponentCollection items, DBOperativeCollection ops, string page, string title)
@@ -43,12 +51,13 @@ namespace Welririx.CDR.Use
 		/// </summary>
 		public Result OnPopupSelect()
 		{
-			GridState gs = GetControlValue(m_GRID) as GridState;
+			GridState gs = GetControlValue(GridId) as GridState;
 			if (gs == null || gs.SelectedRows.Count == 0)
 			{
-				return SetValidationMessage(m_GRID, LoadLocalString("GridEntryMustBeSelected"));
+				return SetValidationMessage(GridId, LoadLocalString("GridEntryMustBeSelected"));
 			}
-			return CloseView(HandBack(gs));
+			object back = HandBack(gs);
+			return back is object[] ? CloseView((object[])back) : CloseView(back);
 		}
 
 		/// <summary>
@@ -159,6 +168,49 @@ namespace Welririx.CDR.Use
 		public Result OnClose()
 		{
 			return CloseView();
+		}
+	}
+
+	/// <summary>
+	/// Lists the application detail types of an application type; hands back the chosen type's key
+	/// as the third value.
+	/// </summary>
+	public class UseApplicationDetailsPopupApplet : UsePopupApplet
+	{
+		public Result InitView(int applicationTypeKey, bool modal)
+		{
+			DBOperativeCollection ops = new DBOperativeCollection();
+			ops.Add(new IDOperativeByCommonID("CDR.Use", "ApplicationDetailType.ApplicationType", ComparisonOperator.Equal, applicationTypeKey));
+			return OpenList(NewComponent<ApplicationDetailTypeCollection>(), ops, "/UseApplicationDetailsPopup.aspx", "Application Detail Types");
+		}
+
+		protected override object HandBack(GridState gs)
+		{
+			return new object[] { true, gs, Converter.CastToString(gs.SelectedKey) };
+		}
+	}
+
+	/// <summary>
+	/// Lists the review detail types of a review type; hands back the chosen type's key as the third
+	/// value. Its page is UseReviewDetailsPopup.
+	/// </summary>
+	public class UseReviewDetailsPopupApplet : UsePopupApplet
+	{
+		protected override string GridId
+		{
+			get { return "ReviewDetailTypeGrid"; }
+		}
+
+		public Result InitView(int reviewTypeKey, bool modal)
+		{
+			DBOperativeCollection ops = new DBOperativeCollection();
+			ops.Add(new IDOperativeByCommonID("CDR.Use", "ReviewDetailType.ReviewType", ComparisonOperator.Equal, reviewTypeKey));
+			return OpenList(NewComponent<ReviewDetailTypeCollection>(), ops, "/UseReviewDetailsPopup.aspx", "Review Detail Types");
+		}
+
+		protected override object HandBack(GridState gs)
+		{
+			return new object[] { true, gs, Converter.CastToString(gs.SelectedKey) };
 		}
 	}
 }

@@ -545,7 +545,7 @@ namespace Welririx.CDR.Use
       }
       if (result.IsSuccess)
       {
-        result = base.InfoPreviousButtonClicked(val, windowClosed);
+        result = base.InfoNextButtonClicked(val, windowClosed);
       }
       if (result.IsSuccess)
       {

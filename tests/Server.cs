@@ -119,7 +119,7 @@ namespace Welririx.CDR.Use.Tests
 		/// <summary>The value of the input with this id.</summary>
 		public string Value(string id)
 		{
-			Match m = Regex.Match(Html, "<input[^>]*id=\"" + id + "\"[^>]*>");
+			Match m = Regex.Match(Html, "<input[^>]*id=\"(?:[^\"]*_)?" + id + "\"[^>]*>");
 			return m.Success ? Attr(m.Value, "value") ?? "" : null;
 		}
 
@@ -131,10 +131,17 @@ namespace Welririx.CDR.Use.Tests
 			return Regex.Matches(Html, "class=\"(?:msgbox[^\"]*|validation)\"[^>]*>([^<]*)<").Cast<Match>().Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
 		}
 
+		/// <summary>The name a control with this id posts under.</summary>
+		public string Name(string id)
+		{
+			Match m = Regex.Match(Html, "name=\"([^\"]*)\"[^>]*id=\"(?:[^\"]*_)?" + id + "\"");
+			return m.Success ? m.Groups[1].Value : id;
+		}
+
 		/// <summary>The keys of a grid's rows, in order.</summary>
 		public List<string> Rows(string gridId)
 		{
-			Match table = Regex.Match(Html, "<table id=\"" + gridId + "\".*?</table>", RegexOptions.Singleline);
+			Match table = Regex.Match(Html, "<table id=\"(?:[^\"]*_)?" + gridId + "\".*?</table>", RegexOptions.Singleline);
 			return Regex.Matches(table.Value, "data-key=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
 		}
 

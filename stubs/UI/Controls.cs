@@ -186,6 +186,12 @@ namespace Welririx.UI.Web.Controls
 	{
 		internal string Active;
 
+		/// <summary>Only tab pages are children of a tab pane.</summary>
+		protected override void AddParsedSubObject(object obj)
+		{
+			if (obj is TabPage) base.AddParsedSubObject(obj);
+		}
+
 		protected override void Render(HtmlTextWriter w)
 		{
 			List<TabPage> tabs = Controls.OfType<TabPage>().Where(t => t.Visible).ToList();
@@ -223,7 +229,9 @@ namespace Welririx.UI.Web.Controls
 		public Result LoadContent(string path)
 		{
 			Controls.Clear();
-			Controls.Add(Page.LoadControl(path));
+			Control content = Page.LoadControl(path);
+			content.ID = ID + "_content";
+			Controls.Add(content);
 			HasContent = true;
 			Window w = ((Page)Page).Window;
 			if (w != null) w.TabContents[ID] = path;

@@ -140,7 +140,9 @@ namespace Welririx.UI.Web.Controls
 			if (Window.Contained.TryGetValue(container.UniqueID, out applet))
 			{
 				Prepare(applet);
-				container.Controls.Add(LoadControl(applet.PageUrlPath));
+				Control content = LoadControl(applet.PageUrlPath);
+				content.ID = container.ID + "_content";
+				container.Controls.Add(content);
 				return;
 			}
 			VisualApplet owner = OwnerApplet(container.Parent);
@@ -409,6 +411,10 @@ namespace Welririx.UI.Web.Controls
 			{
 				Apply(cmd);
 				if (!(cmd is ILastingCommand)) Window.Commands.Remove(cmd);
+			}
+			foreach (Button b in All(this).OfType<Button>().Where(b => b.Method != null).ToList())
+			{
+				if (!OwnerApplet(b).GetType().GetMethods().Any(m => m.Name == b.Method)) b.Visible = false;
 			}
 			InfoViewerApplet viewer = Window.Applet as InfoViewerApplet;
 			if (viewer != null && !viewer.IsEditing && All(this).OfType<Button>().Any(b => b.Method == "InfoEditButtonClicked"))

@@ -574,7 +574,9 @@ namespace Welririx.UI.Web
 			if (PageUrl != null && container.Page != null)
 			{
 				container.Controls.Clear();
-				container.Controls.Add(container.Page.LoadControl(PageUrl));
+				Control content = container.Page.LoadControl(PageUrl);
+				content.ID = container.ID + "_content";
+				container.Controls.Add(content);
 			}
 			return Result.Success;
 		}
