@@ -159,7 +159,7 @@ namespace Welririx.CDR.Use
                     {
 
                         DBOperativeCollection oDBOColl = new DBOperativeCollection();
-                        IFilterGroupCollection filterGroups = (IFilterGroupCollection)NewComponent("Welririx.Use.Building.FilterGroupCollection", CurrentUser.UserInfo);                       
+                        IFilterGroupCollection filterGroups = (IFilterGroupCollection)NewComponent("Welririx.CDR.Use.FilterGroupCollection", CurrentUser.UserInfo);                       
                         if (FilterGroups != null && filterGroups != null)
                         {
 							oDBOColl.Add(new IDOperativeByCommonID("CDR.Use", "FilterGroup.GroupType", ComparisonOperator.Equal, CDRFilterCodeGroupType.ByReviewType));							
@@ -342,7 +342,7 @@ namespace Welririx.CDR.Use
                             }
                         }
 
-                        string ckEffectiveOnly = GetDecoratedName("cbEffectiveOnly");
+                        string ckEffectiveOnly = GetDecoratedName("ckEffectiveOnly");
                         if (ckEffectiveOnly == null || (bool)GetControlValue(ckEffectiveOnly) == true)
                         {
                             DBOperativeCollection effCollection = new DBOperativeCollection();

@@ -80,6 +80,8 @@ namespace Welririx.UI.Web.Controls
 	{
 		public Button() { UseSubmitBehavior = false; CausesValidation = false; }
 		public string Method { get; set; }
+		/// <summary>The ID of the box a lookup button acts for: the method sees it as the source.</summary>
+		public string Source { get; set; }
 		/// <summary>The values the method is called with.</summary>
 		internal object[] Args;
 

@@ -160,6 +160,14 @@ namespace Welririx.Search
 
 		public virtual Result PerformSearch() { return PerformSearchAddingWhereOps(new DBOperativeCollection()); }
 
+		/// <summary>Empties the criteria controls.</summary>
+		public Result OnClearCriteria()
+		{
+			Result r = Result.Success;
+			foreach (string id in Desktop.WindowOf(this).Criteria.Keys.ToList()) r += SetControlValue(id, "");
+			return r;
+		}
+
 		/// <summary>Searches with the starting conditions, the criteria and the given conditions.</summary>
 		public Result PerformSearchAddingWhereOps(DBOperativeCollection where)
 		{

@@ -338,7 +338,8 @@ namespace Welririx.UI.Web.Controls
 		{
 			if (Window == null || method == null) return;
 			VisualApplet a = OwnerApplet(source);
-			RunEvent(a, source.ID, () =>
+			Button button = source as Button;
+			RunEvent(a, button != null && button.Source != null ? button.Source : source.ID, () =>
 			{
 				MethodInfo[] ms = a.GetType().GetMethods().Where(m => m.Name == method).ToArray();
 				if (args.Length == 0 && !ms.Any(m => m.GetParameters().Length == 0) &&

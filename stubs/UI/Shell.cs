@@ -248,7 +248,12 @@ namespace Welririx.UI.Web
 			Controls.Add(new LiteralControl("</body></html>"));
 			if (Window != null)
 			{
-				if (Window.Path.EndsWith(".ascx", StringComparison.OrdinalIgnoreCase)) m_Form.Controls.Add(LoadControl(Window.Path));
+				if (Window.Path.EndsWith(".ascx", StringComparison.OrdinalIgnoreCase))
+				{
+					Control content = LoadControl(Window.Path);
+					content.ID = "content";
+					m_Form.Controls.Add(content);
+				}
 				else if (Window.Path == ToDo) BuildToDo();
 				else if (Window.Path == Calendar) BuildCalendar();
 				else BuildRecord();

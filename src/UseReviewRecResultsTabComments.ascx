@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="System.Web.UI.UserControl" %>
+<w:HTMLComments ID="hcResultComments" runat="server" Caption="Comments" Bind="Comments" />
