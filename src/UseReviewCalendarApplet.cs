@@ -91,11 +91,10 @@ namespace Welririx.CDR.Use
 				// returned to the caller.
 				if (r.IsSuccess && rc.Count > 0)
 					// load the items into the collection
-					for (System.DateTime dCalendarDate = oItems.BeginRange; dCalendarDate < oItems.EndRange; dCalendarDate = dCalendarDate.AddDays(1))
+					for (System.DateTime dCalendarDate = oItems.BeginRange; dCalendarDate.Date <= oItems.EndRange.Date; dCalendarDate = dCalendarDate.AddDays(1))
 					{
 						// Each day rescans the whole loaded collection, so the cost grows as days
-						// times reviews. The loop stops before EndRange, so a review due on the
-						// EndRange day itself is loaded but not counted.
+						// times reviews. The EndRange day itself is counted too.
 						int iCountby = 0;
 						foreach (IReview rec in rc)
 							if (rec.DueDate.Date == dCalendarDate.Date)

@@ -435,7 +435,7 @@ namespace Welririx.CDR.Use
                 finishCollection.Add<IReview>(x => x.UseApplication.ExpireDateTime == null);
                 // The two expiry tests are joined with OR inside one nest, and that nest is joined
                 // to the other conditions with AND, so a null expiry still counts as open.
-                condCollection.Add(new IDOpNestCollection(finishCollection, Concatinator.AND, Concatinator.OR));
+                condCollection.Add(new IDOpNestCollection(finishCollection, Concatinator.OR, Concatinator.AND));
 
 
                 //datasource

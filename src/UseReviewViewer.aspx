@@ -6,6 +6,7 @@
     <w:Button ID="btEdit" runat="server" Text="Edit" Method="InfoEditButtonClicked" />
     <w:Button ID="btSave" runat="server" Text="Save" Method="UpdateRule" />
     <w:Button ID="btReports" runat="server" Text="Reports" />
+    <w:Button ID="btClose" runat="server" Text="Close" Method="CloseView" />
     <w:Button ID="btApplication" runat="server" Text="Application" Method="OnApplicationViewer" />
     <w:Button ID="btAddress" runat="server" Text="Address" Method="OnAddressInfoViewer" />
     <w:Button ID="btParcel" runat="server" Text="Parcel" Method="OnParcelInfoViewer" />

@@ -32,12 +32,12 @@ namespace Welririx.UI.Web
 		/// <summary>Contained applets by the unique id of their container.</summary>
 		public readonly Dictionary<string, VisualApplet> Contained = new Dictionary<string, VisualApplet>();
 
-		/// <summary>The address of the window's page.</summary>
+		/// <summary>The address of the window's page; the shell hosts windows without a page file.</summary>
 		public string Url
 		{
 			get
 			{
-				string page = Path.EndsWith(".ascx", StringComparison.OrdinalIgnoreCase) ? "~/Shell.axd" : Path;
+				string page = Path.EndsWith(".aspx", StringComparison.OrdinalIgnoreCase) ? Path : "~/Shell.axd";
 				return VirtualPathUtility.ToAbsolute(page) + "?w=" + Id;
 			}
 		}

@@ -209,20 +209,23 @@ namespace Welririx.UI.Web.Controls
 		}
 
 		/// <summary>Sends the browser to the top window when the event left another one on top.</summary>
-		private bool RedirectIfMoved()
+		private bool RedirectIfMoved(bool reload = false)
 		{
 			Window top = Desktop.Top;
-			if (top == Window && Desktop.Windows.Contains(Window)) return false;
+			if (top == Window && Desktop.Windows.Contains(Window) && !reload) return false;
 			m_Redirected = true;
 			Response.Redirect(top != null ? top.Url : VirtualPathUtility.ToAbsolute("~/Shell.axd"), false);
 			Context.ApplicationInstance.CompleteRequest();
 			return true;
 		}
 
+		/// <summary>True for a page built from its applet's state, shown again after each event.</summary>
+		protected virtual bool ReloadAfterEvent { get { return false; } }
+
 		private void AfterEvent()
 		{
 			Desktop.RunDeferred();
-			if (!RedirectIfMoved()) Show();
+			if (!RedirectIfMoved(ReloadAfterEvent)) Show();
 		}
 		#endregion
 

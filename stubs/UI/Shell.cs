@@ -227,6 +227,8 @@ namespace Welririx.UI.Web
 
 		private HtmlForm m_Form;
 
+		protected override bool ReloadAfterEvent { get { return Window != null && Window.Path == Calendar; } }
+
 		private T Add<T>(T control) where T : Control
 		{
 			m_Form.Controls.Add(control);
