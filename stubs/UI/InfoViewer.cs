@@ -114,6 +114,15 @@ namespace Welririx.UI.Web
 	}
 }
 
+namespace Welririx.UI.Web
+{
+	/// <summary>Shows a page or user control by path, with no applet logic of its own.</summary>
+	public class PageHostApplet : VisualApplet
+	{
+		public Result InitView(string path) { return OpenWindow(path, 800, 600); }
+	}
+}
+
 namespace Welririx.Search
 {
 	using Welririx.UI.Web;
@@ -123,13 +132,16 @@ namespace Welririx.Search
 	/// search by their Bind paths (an edit box by "begins with" for text and "equals" otherwise, a
 	/// search range from-to), together with the conditions given at the start.
 	/// </summary>
-	public abstract class SearchApplet : VisualApplet
+	public class SearchApplet : VisualApplet
 	{
 		private const string m_Ops = "Search.Ops";
 		internal const string SearchOnOpen = "Search.OnOpen";
 
 		/// <summary>The control value that holds the ID of the results grid.</summary>
 		public string EditBoxGridName { get { return "SearchGridName"; } }
+
+		/// <summary>Opens a search control with no starting conditions.</summary>
+		public Result InitView(string path) { return InitView(false, path, null); }
 
 		public Result InitView(bool searchOnOpen, string path, DBOperativeCollection ops)
 		{
