@@ -80,6 +80,17 @@ namespace Welririx.CDR.Use.Tests
 		}
 	}
 
+	/// <summary>Form values to post.</summary>
+	public static class Form
+	{
+		public static Dictionary<string, string> Values(params string[] pairs)
+		{
+			Dictionary<string, string> d = new Dictionary<string, string>();
+			for (int i = 0; i < pairs.Length; i += 2) d[pairs[i]] = pairs[i + 1];
+			return d;
+		}
+	}
+
 	[CollectionDefinition("server")]
 	public class ServerCollection : ICollectionFixture<Server> { }
 
@@ -135,7 +146,16 @@ namespace Welririx.CDR.Use.Tests
 		public string Name(string id)
 		{
 			Match m = Regex.Match(Html, "name=\"([^\"]*)\"[^>]*id=\"(?:[^\"]*_)?" + id + "\"");
-			return m.Success ? m.Groups[1].Value : id;
+			if (!m.Success) m = Regex.Match(Html, "__doPostBack\\('([^']*\\$)?" + id + "'");
+			return m.Success ? m.Groups[1].Value + (m.Value.StartsWith("__") ? id : "") : id;
+		}
+
+		/// <summary>The form field that selects the rows of a grid with these keys ("a|b" for several).</summary>
+		public KeyValuePair<string, string> Select(string gridId, params string[] keys)
+		{
+			List<string> rows = Rows(gridId);
+			Match m = Regex.Match(Html, "name=\"([^\"]*" + gridId + "\\$sel)\"");
+			return new KeyValuePair<string, string>(m.Groups[1].Value, string.Join("|", keys.Select(k => rows.IndexOf(k).ToString())));
 		}
 
 		/// <summary>The keys of a grid's rows, in order.</summary>
@@ -151,7 +171,10 @@ namespace Welririx.CDR.Use.Tests
 		{
 			Dictionary<string, string> set = values ?? new Dictionary<string, string>();
 			List<KeyValuePair<string, string>> fields = Fields().Where(f => !set.ContainsKey(f.Key) && f.Key != "__EVENTTARGET" && f.Key != "__EVENTARGUMENT").ToList();
-			fields.AddRange(set.Where(v => v.Value != null));
+			foreach (KeyValuePair<string, string> v in set.Where(v => v.Value != null))
+			{
+				foreach (string one in v.Key.EndsWith("$sel") ? v.Value.Split('|') : new[] { v.Value }) fields.Add(new KeyValuePair<string, string>(v.Key, one));
+			}
 			fields.Add(new KeyValuePair<string, string>("__EVENTTARGET", target));
 			fields.Add(new KeyValuePair<string, string>("__EVENTARGUMENT", argument));
 			string action = Attr(Regex.Match(Html, "<form[^>]*>").Value, "action");

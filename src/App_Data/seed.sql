@@ -63,7 +63,16 @@ INSERT INTO USEREVIEW VALUES
  (5, 2, 2, 2, 'APPR', 'JSMITH', 'JSMITH', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-03-10 00:00:00', '2026-11-01 09:15:00', '2026-12-01 10:00:00', NULL, '2026-12-01 10:00:00', NULL, 2, 'Approved', 1),
  (6, 3, 2, 1, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2019-11-01 00:00:00', '2027-03-12 00:00:00', '2019-11-01 09:00:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
  (7, 2, 3, 2, ' ', 'TBROWN', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-03-20 00:00:00', '2026-11-01 09:20:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
- (8, 4, 5, 1, ' ', 'JSMITH', ' ', 'JSMITH', 'FIRE', '2026-11-01 00:00:00', '2027-04-02 00:00:00', '2026-11-01 09:25:00', NULL, NULL, NULL, NULL, 0, ' ', 1);
+ (8, 4, 5, 1, ' ', 'JSMITH', ' ', 'JSMITH', 'FIRE', '2026-11-01 00:00:00', '2027-04-02 00:00:00', '2026-11-01 09:25:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
+ (9, 2, 4, 2, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-05-05 00:00:00', '2026-11-01 10:00:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
+ (10, 2, 4, 3, 'APPR', 'JSMITH', 'JSMITH', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-05-05 00:00:00', '2026-11-01 10:05:00', '2026-12-02 10:00:00', NULL, '2026-12-02 10:00:00', NULL, 1, ' ', 1),
+ (11, 2, 4, 4, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-05-31 00:00:00', '2026-11-01 10:10:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
+ (12, 2, 4, 5, ' ', ' ', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-05-20 00:00:00', '2026-11-01 10:15:00', NULL, NULL, NULL, NULL, 0, ' ', 0),
+ (13, 2, 4, 6, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-05-12 00:00:00', '2026-11-01 10:20:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
+ (14, 2, 3, 3, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-07-01 00:00:00', '2026-11-01 10:25:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
+ (15, 2, 2, 3, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-08-01 00:00:00', '2026-11-01 10:30:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
+ (16, 2, 2, 4, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-08-02 00:00:00', '2026-11-01 10:35:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
+ (17, 2, 2, 5, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-08-03 00:00:00', '2026-11-01 10:40:00', NULL, NULL, NULL, NULL, 0, ' ', 1);
 INSERT INTO USEREVIEWATTACH VALUES (2, 2, 'site-plan.pdf');
 INSERT INTO USEREVIEWLOG VALUES (2, 2, '2026-11-01 09:00:00', 'Review created', 'JSMITH');
 INSERT INTO CODEVIOLATIONTYPE VALUES ('SETBACK', 'Setback too small', 2), ('HEIGHT', 'Sign too high', 2), ('EXIT', 'Exit blocked', 3);
@@ -71,13 +80,14 @@ INSERT INTO USEREVIEWPROBLEM VALUES
  (2, 2, 'SETBACK', '2026-11-02 10:00:00', 'JSMITH', '1', ' ', NULL, ' ', ' ', 'Front setback 2 ft short'),
  (3, 2, 'HEIGHT', '2026-11-02 10:05:00', 'JSMITH', '1', ' ', NULL, ' ', ' ', ' '),
  (4, 2, 'SETBACK', '2026-11-02 10:10:00', 'JSMITH', '1', 'FIXED', '2026-11-20 00:00:00', 'JSMITH', '2', 'Side setback'),
- (5, 3, 'EXIT', '2026-11-03 11:00:00', 'JSMITH', '1', ' ', NULL, ' ', ' ', ' ');
+ (5, 3, 'EXIT', '2026-11-03 11:00:00', 'JSMITH', '1', ' ', NULL, ' ', ' ', ' '),
+ (6, 6, 'HEIGHT', '2026-11-03 11:30:00', 'JSMITH', '1', ' ', NULL, ' ', ' ', ' ');
 -- Detail types with access id 0 have no access item: nobody may delete their details.
-INSERT INTO REVIEWDETAILTYPE VALUES (2, 'Site visit notes', 2, 8), (3, 'Measurements', 2, 0);
+INSERT INTO REVIEWDETAILTYPE VALUES (2, 'Site visit notes', 2, 8), (3, 'Measurements', 2, 0), (4, 'Inspection notes', 3, 8);
 INSERT INTO USEREVIEWDETAIL VALUES (2, 2, 2, 'Visited on 2 Nov'), (3, 2, 3, 'Sign 12 ft high');
 INSERT INTO USEREVIEWDETAILLOG VALUES (2, 2, '2026-11-02 15:00:00', 'JSMITH', 'Detail added'),
  (3, 2, '2026-11-03 08:30:00', 'TBROWN', 'Visit date corrected');
-INSERT INTO APPDETAILTYPE VALUES (2, 'Signage plan', 2, 9), (3, 'Lighting', 2, 0);
+INSERT INTO APPDETAILTYPE VALUES (2, 'Signage plan', 2, 9), (3, 'Lighting', 2, 0), (4, 'Fire plan', 3, 9);
 INSERT INTO APUSEDETAIL VALUES (2, 2, 2, 'Plan of 1 Oct'), (3, 2, 3, 'LED lighting');
 -- Control types: 8 priority, 2 calculated valuation. Settings: 1 hidden, 2 read-only. Milestone 3 is Review.
 INSERT INTO CONSTRAINTS VALUES (2, 8, 3, 1), (3, 2, 3, 2);

@@ -29,11 +29,14 @@ namespace Welririx.UI.Web.Controls
 		/// <summary>The applet method of the lookup button.</summary>
 		public string Method { get; set; }
 		internal string Message;
+		/// <summary>Shown read-only for this render only (a viewer's page out of edit mode).</summary>
+		internal bool ViewOnly;
 
 		public object Value { get { return Text; } set { Text = value is string ? (string)value : Binder.Format(value); } }
 
 		protected override void Render(HtmlTextWriter w)
 		{
+			if (ViewOnly) ReadOnly = true;
 			w.Write("<span class=\"field\">");
 			if (Caption != null) w.Write("<label for=\"" + ClientID + "\">" + HttpUtility.HtmlEncode(Caption) + (Required ? " *" : "") + "</label> ");
 			base.Render(w);

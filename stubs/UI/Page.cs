@@ -423,7 +423,7 @@ namespace Welririx.UI.Web.Controls
 			InfoViewerApplet viewer = Window.Applet as InfoViewerApplet;
 			if (viewer != null && !viewer.IsEditing && All(this).OfType<Button>().Any(b => b.Method == "InfoEditButtonClicked"))
 			{
-				foreach (EditBox box in All(this).OfType<EditBox>()) if (!string.IsNullOrEmpty(box.Bind)) box.ReadOnly = true;
+				foreach (EditBox box in All(this).OfType<EditBox>()) if (!string.IsNullOrEmpty(box.Bind)) box.ViewOnly = true;
 			}
 			foreach (TabPane pane in All(this).OfType<TabPane>())
 			{
