@@ -50,6 +50,7 @@ INSERT INTO USEREVIEWRESULT VALUES
  ('RSLV', 'Resolved, problems corrected', 2, 'FIXED', NULL, NULL),
  ('RSLM', 'Resolved, enter resolution', 2, ' ', NULL, NULL),
  ('DENY', 'Denied', 0, ' ', NULL, NULL),
+ ('WDRN', 'Withdrawn', 0, ' ', NULL, NULL),
  ('OLD', 'Old approval', 0, ' ', '2010-01-01 00:00:00', '2020-01-01 00:00:00'),
  ('FUT', 'Future approval', 0, ' ', '2099-01-01 00:00:00', NULL);
 -- Group types: 1 by review type. ZON offers only the codes of its group; FIR's group shows all codes.
@@ -72,7 +73,8 @@ INSERT INTO USEREVIEW VALUES
  (14, 2, 3, 3, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-07-01 00:00:00', '2026-11-01 10:25:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
  (15, 2, 2, 3, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-08-01 00:00:00', '2026-11-01 10:30:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
  (16, 2, 2, 4, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-08-02 00:00:00', '2026-11-01 10:35:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
- (17, 2, 2, 5, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-08-03 00:00:00', '2026-11-01 10:40:00', NULL, NULL, NULL, NULL, 0, ' ', 1);
+ (17, 2, 2, 5, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-08-03 00:00:00', '2026-11-01 10:40:00', NULL, NULL, NULL, NULL, 0, ' ', 1),
+ (18, 2, 2, 6, ' ', 'JSMITH', ' ', 'JSMITH', 'PLAN', '2026-11-01 00:00:00', '2027-08-04 00:00:00', '2026-11-01 10:45:00', NULL, NULL, NULL, NULL, 0, ' ', 1);
 INSERT INTO USEREVIEWATTACH VALUES (2, 2, 'site-plan.pdf');
 INSERT INTO USEREVIEWLOG VALUES (2, 2, '2026-11-01 09:00:00', 'Review created', 'JSMITH');
 INSERT INTO CODEVIOLATIONTYPE VALUES ('SETBACK', 'Setback too small', 2), ('HEIGHT', 'Sign too high', 2), ('EXIT', 'Exit blocked', 3);

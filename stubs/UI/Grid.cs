@@ -285,7 +285,7 @@ namespace Welririx.UI.Web.Controls
 		internal void ReadSelection(HttpRequest request)
 		{
 			string[] posted = request.Form.GetValues(UniqueID + "$sel") ?? new string[0];
-			m_State.Select(posted.Select(int.Parse).Where(i => i < m_State.RenderedKeys.Count).Select(i => m_State.RenderedKeys[i]));
+			m_State.Select(posted.Select(int.Parse).Where(i => i >= 0 && i < m_State.RenderedKeys.Count).Select(i => m_State.RenderedKeys[i]));
 		}
 
 		private string PostBack(string arg) { return Page.ClientScript.GetPostBackClientHyperlink(this, arg); }
