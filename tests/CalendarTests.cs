@@ -41,6 +41,16 @@ namespace Welririx.CDR.Use.Tests
 		}
 
 		[Fact]
+		public void ZoomOpensTheReviewAndClosingItShowsTheCalendarAgain()
+		{
+			Page viewer = Month("employees=JSMITH").Post("day31").Post("zoom11");
+			Assert.Contains("UseReviewViewer.aspx", viewer.Url.AbsolutePath);
+			Page calendar = viewer.Post("btClose");
+			Assert.Contains("Calendar 2027-05", calendar.Html);
+			Assert.Contains("data-key=\"11\"", calendar.Html);
+		}
+
+		[Fact]
 		public void ItemIsRescheduledToAnotherDayAndEmployee()
 		{
 			Page day = Month("employees=JSMITH,TBROWN").Post("day12");

@@ -172,8 +172,8 @@ namespace Welririx.UI.Web.Controls
 		public bool CanDelete { get; set; }
 		internal IEnumerable<object> Items;
 
-		/// <summary>Applies the rights set by attribute commands (nothing more to do here).</summary>
-		public void RefreshButtonAccess() { }
+		/// <summary>Applies the rights set by attribute commands: without the view right nothing shows.</summary>
+		public void RefreshButtonAccess() { Visible = CanView; }
 
 		protected override void Render(HtmlTextWriter w)
 		{
