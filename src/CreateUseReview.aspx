@@ -5,6 +5,9 @@
 <form id="form1" runat="server">
   <w:NavigationBar ID="nbCreateUseReview" runat="server">
     <w:Button ID="btSave" runat="server" Text="Save" Method="SaveUseReview" />
+    <w:Button ID="btApplications" runat="server" Text="Applications" Method="UseApplicationsPopup" Source="ebApplicationNumber" />
+    <w:Button ID="btReviewTypes" runat="server" Text="Review Types" Method="UseReviewTypePopup" Source="ebReviewType" />
+    <w:Button ID="btResultCodes" runat="server" Text="Result Codes" Method="OnResultCodePopup" Source="ebReviewResult" />
   </w:NavigationBar>
   <w:GroupBox ID="GroupBox1" runat="server" Caption="Review">
     <w:EditBox ID="ebApplicationNumber" runat="server" Caption="Application #" Bind="UseApplication.ApplicationNumber" Required="true" Method="UseApplicationsPopup" />

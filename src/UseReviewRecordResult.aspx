@@ -4,6 +4,7 @@
     <w:Button ID="btnAssignReview" runat="server" Text="Save" Method="OnRecordResultSave" />
     <w:Button ID="btnSaveClose" runat="server" Text="Save &amp; Close" Method="OnClickRecordCodeViolationSaveAndClose" />
     <w:Button ID="btnCancel" runat="server" Text="Cancel" Method="OnCancelClick" />
+    <w:Button ID="btnResultCodes" runat="server" Text="Result Codes" Method="OnResultCodePopup" Source="ebReviewResult" />
     <w:Button ID="btnApplication" runat="server" Text="Application" Method="OnApplicationViewer" />
   </w:NavigationBar>
   <w:TabPane ID="tpResultInfo" runat="server">
