@@ -21,11 +21,6 @@ namespace Welririx.CDR.Use
 		{
 		}
 
-		protected string SessionPopupSource
-		{
-			get { return VContext.InstanceId + "_SOURCE"; }
-		}
-
 		/// <summary>
 		/// Opens the problem page: for "Add" a new problem of the review, else the problem whose key
 		/// is the first value.
@@ -79,25 +74,10 @@ namespace Welririx.CDR.Use
 		public Result OnProblemCodePopup()
 		{
 			IReviewProblem problem = (IReviewProblem)CompList.GetByID(m_PROBLEM);
-			VContext.Session[SessionPopupSource] = VContext.SourceID;
-			return CallChildApplet("Welririx.CDR.Use.UseCodeViolationTypePopupApplet", new EventDelegate(PopupClosed),
+			return CallChildApplet("Welririx.CDR.Use.UseCodeViolationTypePopupApplet", new EventDelegate(SystemPopupClosed),
 				true, m_PROBLEM, problem.Review.ReviewType.ReviewTypeKey);
 		}
 
-		/// <summary>
-		/// Writes the chosen code into the box the lookup was opened from.
-		/// </summary>
-		public Result PopupClosed(params object[] info)
-		{
-			GridState gs = info != null && info.Length > 0 ? info[0] as GridState : null;
-			string source = (string)VContext.Session[SessionPopupSource];
-			VContext.Session.Remove(SessionPopupSource);
-			if (gs != null && gs.SelectedKey != null && source != null)
-			{
-				return SetControlValue(source, Converter.CastToString(gs.SelectedKey));
-			}
-			return Result.Success;
-		}
 	}
 
 	/// <summary>

@@ -24,11 +24,6 @@ namespace Welririx.CDR.Use
 		{
 		}
 
-		protected string SessionPopupSource
-		{
-			get { return VContext.InstanceId + "_SOURCE"; }
-		}
-
 		/// <summary>
 		/// Opens the page for the reviews with the keys.
 		/// </summary>
@@ -56,24 +51,8 @@ namespace Welririx.CDR.Use
 			IReview entered = (IReview)CompList.GetByID(m_Review);
 			IReviewResult result = NewComponent<IReviewResult>();
 			result.Code = entered.ReviewResult.Code;
-			VContext.Session[SessionPopupSource] = VContext.SourceID;
-			return CallChildApplet("Welririx.CDR.Use.UseReviewResultCodePopupApplet", new EventDelegate(PopupClosed),
+			return CallChildApplet("Welririx.CDR.Use.UseReviewResultCodePopupApplet", new EventDelegate(SystemPopupClosed),
 				result, (IReviewCollection)CompList.GetByID(m_Reviews));
-		}
-
-		/// <summary>
-		/// Writes the chosen code into the box the lookup was opened from.
-		/// </summary>
-		public Result PopupClosed(params object[] info)
-		{
-			GridState gs = info != null && info.Length > 0 ? info[0] as GridState : null;
-			string source = (string)VContext.Session[SessionPopupSource];
-			VContext.Session.Remove(SessionPopupSource);
-			if (gs != null && gs.SelectedKey != null && source != null)
-			{
-				return SetControlValue(source, Converter.CastToString(gs.SelectedKey));
-			}
-			return Result.Success;
 		}
 
 		/// <summary>
