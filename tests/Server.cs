@@ -74,7 +74,7 @@ namespace Welririx.CDR.Use.Tests
 
 		public void Dispose()
 		{
-			Process.Start("kill", "-INT " + m_Process.Id).WaitForExit();
+			Process.Start("kill", "-TERM " + m_Process.Id).WaitForExit();
 			m_Process.WaitForExit(20000);
 			if (File.Exists(DbFile)) File.Delete(DbFile);
 		}

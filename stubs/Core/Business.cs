@@ -106,14 +106,17 @@ namespace Welririx.Core.Business
 		/// <summary>Runs the static constructors of every component so that all maps are known.</summary>
 		private static void Scan()
 		{
-			if (s_Scanned) return;
-			s_Scanned = true;
-			foreach (Type t in typeof(EntityMap).Assembly.GetTypes())
+			lock (s_ByName)
 			{
-				if (typeof(BusinessComponent).IsAssignableFrom(t) && !t.IsAbstract)
+				if (s_Scanned) return;
+				foreach (Type t in typeof(EntityMap).Assembly.GetTypes())
 				{
-					System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+					if (typeof(BusinessComponent).IsAssignableFrom(t) && !t.IsAbstract)
+					{
+						System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+					}
 				}
+				s_Scanned = true;
 			}
 		}
 
