@@ -63,6 +63,7 @@ namespace Welririx.Core.Business
 		private static readonly Dictionary<string, EntityMap> s_ByName = new Dictionary<string, EntityMap>(StringComparer.OrdinalIgnoreCase);
 		private static readonly Dictionary<Type, EntityMap> s_ByType = new Dictionary<Type, EntityMap>();
 		private static bool s_Scanned;
+		private static readonly object s_ScanLock = new object();
 
 		public string Name { get; private set; }
 		public string Table { get; private set; }
@@ -106,7 +107,7 @@ namespace Welririx.Core.Business
 		/// <summary>Runs the static constructors of every component so that all maps are known.</summary>
 		private static void Scan()
 		{
-			lock (s_ByName)
+			lock (s_ScanLock)
 			{
 				if (s_Scanned) return;
 				foreach (Type t in typeof(EntityMap).Assembly.GetTypes())
