@@ -39,11 +39,11 @@ namespace Welririx.CDR.Use
 		}
 
 		/// <summary>
-		/// What the popup hands back for the selected row: the grid state.
+		/// The values the popup hands back for the selected row: the grid state.
 		/// </summary>
-		protected virtual object HandBack(GridState gs)
+		protected virtual object[] HandBack(GridState gs)
 		{
-			return gs;
+			return new object[] { gs };
 		}
 
 		/// <summary>
@@ -56,8 +56,7 @@ namespace Welririx.CDR.Use
 			{
 				return SetValidationMessage(GridId, LoadLocalString("GridEntryMustBeSelected"));
 			}
-			object back = HandBack(gs);
-			return back is object[] ? CloseView((object[])back) : CloseView(back);
+			return CloseView(HandBack(gs));
 		}
 
 		/// <summary>
@@ -119,9 +118,9 @@ namespace Welririx.CDR.Use
 			return OpenModalWindow(PagePath + "/UseFilterCodePopup.aspx", 600, 400, "Result Codes");
 		}
 
-		protected override object HandBack(GridState gs)
+		protected override object[] HandBack(GridState gs)
 		{
-			return Converter.CastToString(gs.SelectedKey);
+			return new object[] { Converter.CastToString(gs.SelectedKey) };
 		}
 	}
 
@@ -172,10 +171,21 @@ namespace Welririx.CDR.Use
 	}
 
 	/// <summary>
+	/// Base of the detail type popups: they hand back true, the grid state and the chosen type's key.
+	/// </summary>
+	public abstract class UseDetailTypePopupApplet : UsePopupApplet
+	{
+		protected override object[] HandBack(GridState gs)
+		{
+			return new object[] { true, gs, Converter.CastToString(gs.SelectedKey) };
+		}
+	}
+
+	/// <summary>
 	/// Lists the application detail types of an application type; hands back the chosen type's key
 	/// as the third value.
 	/// </summary>
-	public class UseApplicationDetailsPopupApplet : UsePopupApplet
+	public class UseApplicationDetailsPopupApplet : UseDetailTypePopupApplet
 	{
 		public Result InitView(int applicationTypeKey, bool modal)
 		{
@@ -183,18 +193,13 @@ namespace Welririx.CDR.Use
 			ops.Add(new IDOperativeByCommonID("CDR.Use", "ApplicationDetailType.ApplicationType", ComparisonOperator.Equal, applicationTypeKey));
 			return OpenList(NewComponent<ApplicationDetailTypeCollection>(), ops, "/UseApplicationDetailsPopup.aspx", "Application Detail Types");
 		}
-
-		protected override object HandBack(GridState gs)
-		{
-			return new object[] { true, gs, Converter.CastToString(gs.SelectedKey) };
-		}
 	}
 
 	/// <summary>
 	/// Lists the review detail types of a review type; hands back the chosen type's key as the third
 	/// value. Its page is UseReviewDetailsPopup.
 	/// </summary>
-	public class UseReviewDetailsPopupApplet : UsePopupApplet
+	public class UseReviewDetailsPopupApplet : UseDetailTypePopupApplet
 	{
 		protected override string GridId
 		{
@@ -206,11 +211,6 @@ namespace Welririx.CDR.Use
 			DBOperativeCollection ops = new DBOperativeCollection();
 			ops.Add(new IDOperativeByCommonID("CDR.Use", "ReviewDetailType.ReviewType", ComparisonOperator.Equal, reviewTypeKey));
 			return OpenList(NewComponent<ReviewDetailTypeCollection>(), ops, "/UseReviewDetailsPopup.aspx", "Review Detail Types");
-		}
-
-		protected override object HandBack(GridState gs)
-		{
-			return new object[] { true, gs, Converter.CastToString(gs.SelectedKey) };
 		}
 	}
 }

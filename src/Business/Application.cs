@@ -229,16 +229,13 @@ namespace Welririx.CDR.Use
 	/// <summary>
 	/// A status of use applications (table APSTATUS), keyed by its code.
 	/// </summary>
-	public class UseApplicationStatus : BusinessComponent
+	public class UseApplicationStatus : CodeComponent
 	{
 		static UseApplicationStatus()
 		{
 			new EntityMap(typeof(UseApplicationStatus), "UseApplicationStatus", "APSTATUS")
 				.Key<string>("Code", "STATUSCODE").Field<string>("Description", "DESCRIPTION");
 		}
-
-		public string Code { get { return Get<string>("Code"); } set { Set("Code", value); } }
-		public string Description { get { return Get<string>("Description"); } set { Set("Description", value); } }
 	}
 
 	/// <summary>

@@ -59,6 +59,29 @@ namespace Welririx.CDR.Use
 	#endregion
 
 	/// <summary>
+	/// A detail of a review or an application: its text, added in a transaction of its own.
+	/// </summary>
+	public abstract class DetailComponent : BusinessComponent
+	{
+		public string Description { get { return Get<string>("Description"); } set { Set("Description", value); } }
+
+		/// <summary>
+		/// Adds the detail, with the type's description when it has no text, in one transaction.
+		/// </summary>
+		protected Result AddDetail(string typeDescription)
+		{
+			if (Description.Trim().Length == 0)
+			{
+				Description = typeDescription;
+			}
+			BeginTransaction();
+			Result result = Add();
+			if (result.IsSuccess) CommitTransaction(); else RollBackTransaction();
+			return result;
+		}
+	}
+
+	/// <summary>
 	/// A type of review detail (table REVIEWDETAILTYPE) and the access item that guards it.
 	/// </summary>
 	public class ReviewDetailType : BusinessComponent
@@ -86,7 +109,7 @@ namespace Welririx.CDR.Use
 	/// <summary>
 	/// A detail of a review (table USEREVIEWDETAIL).
 	/// </summary>
-	public class ReviewDetail : BusinessComponent, IReviewDetail
+	public class ReviewDetail : DetailComponent, IReviewDetail
 	{
 		static ReviewDetail()
 		{
@@ -98,21 +121,13 @@ namespace Welririx.CDR.Use
 		public int ReviewDetailKey { get { return Get<int>("ReviewDetailKey"); } set { Set("ReviewDetailKey", value); } }
 		public ReviewDetailType ReviewDetailType { get { return Ref<ReviewDetailType>("ReviewDetailType"); } }
 		public IReview Review { get { return Ref<Review>("Review"); } }
-		public string Description { get { return Get<string>("Description"); } set { Set("Description", value); } }
 
 		/// <summary>
 		/// Adds the detail to its review, with its type's description, in one transaction.
 		/// </summary>
 		public Result AddReviewDetail()
 		{
-			if (Description.Trim().Length == 0)
-			{
-				Description = ReviewDetailType.Description;
-			}
-			BeginTransaction();
-			Result result = Add();
-			if (result.IsSuccess) CommitTransaction(); else RollBackTransaction();
-			return result;
+			return AddDetail(ReviewDetailType.Description);
 		}
 	}
 
@@ -182,7 +197,7 @@ namespace Welririx.CDR.Use
 	/// <summary>
 	/// A detail of an application (table APUSEDETAIL).
 	/// </summary>
-	public class ApplicationDetail : BusinessComponent, IApplicationDetail
+	public class ApplicationDetail : DetailComponent, IApplicationDetail
 	{
 		static ApplicationDetail()
 		{
@@ -194,21 +209,13 @@ namespace Welririx.CDR.Use
 		public int ApplicationDetailKey { get { return Get<int>("ApplicationDetailKey"); } set { Set("ApplicationDetailKey", value); } }
 		public ApplicationDetailType ApplicationDetailType { get { return Ref<ApplicationDetailType>("ApplicationDetailType"); } }
 		public IUseApplication UseApplication { get { return Ref<UseApplication>("UseApplication"); } }
-		public string Description { get { return Get<string>("Description"); } set { Set("Description", value); } }
 
 		/// <summary>
 		/// Adds the detail to its application, with its type's description, in one transaction.
 		/// </summary>
 		public Result AddApplicationDetail()
 		{
-			if (Description.Trim().Length == 0)
-			{
-				Description = ApplicationDetailType.Description;
-			}
-			BeginTransaction();
-			Result result = Add();
-			if (result.IsSuccess) CommitTransaction(); else RollBackTransaction();
-			return result;
+			return AddDetail(ApplicationDetailType.Description);
 		}
 	}
 

@@ -107,21 +107,18 @@ namespace Welririx.CDR.Use
 	/// <summary>
 	/// A code that resolves problems (table PROBLEMRESOLUTION), keyed by its code.
 	/// </summary>
-	public class ProblemResolution : BusinessComponent
+	public class ProblemResolution : CodeComponent
 	{
 		static ProblemResolution()
 		{
 			new EntityMap(typeof(ProblemResolution), "ProblemResolution", "PROBLEMRESOLUTION").Key<string>("Code", "CODE").Field<string>("Description", "DESCRIPTION");
 		}
-
-		public string Code { get { return Get<string>("Code"); } set { Set("Code", value); } }
-		public string Description { get { return Get<string>("Description"); } set { Set("Description", value); } }
 	}
 
 	/// <summary>
 	/// A code violation type of a review type (table CODEVIOLATIONTYPE), keyed by its code.
 	/// </summary>
-	public class CodeViolationType : BusinessComponent
+	public class CodeViolationType : CodeComponent
 	{
 		static CodeViolationType()
 		{
@@ -129,8 +126,6 @@ namespace Welririx.CDR.Use
 				.Key<string>("Code", "CODE").Field<string>("Description", "DESCRIPTION").Ref<ReviewType>("ReviewType", "REVIEWTYPEKEY");
 		}
 
-		public string Code { get { return Get<string>("Code"); } set { Set("Code", value); } }
-		public string Description { get { return Get<string>("Description"); } set { Set("Description", value); } }
 		public IReviewType ReviewType { get { return Ref<ReviewType>("ReviewType"); } }
 	}
 

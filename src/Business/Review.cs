@@ -217,15 +217,12 @@ namespace Welririx.CDR.Use
 	/// <summary>
 	/// A department (table DEPARTMENT), keyed by its code.
 	/// </summary>
-	public class Department : BusinessComponent
+	public class Department : CodeComponent
 	{
 		static Department()
 		{
 			new EntityMap(typeof(Department), "Department", "DEPARTMENT").Key<string>("Code", "DEPTCODE").Field<string>("Description", "DESCRIPTION");
 		}
-
-		public string Code { get { return Get<string>("Code"); } set { Set("Code", value); } }
-		public string Description { get { return Get<string>("Description"); } set { Set("Description", value); } }
 	}
 
 	/// <summary>

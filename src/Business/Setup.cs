@@ -6,6 +6,16 @@ using Welririx.Core.Data;
 namespace Welririx.CDR.Use
 {
 	/// <summary>
+	/// A component keyed by its code, with a description: a status, department, resolution or code
+	/// violation type.
+	/// </summary>
+	public abstract class CodeComponent : BusinessComponent
+	{
+		public string Code { get { return Get<string>("Code"); } set { Set("Code", value); } }
+		public string Description { get { return Get<string>("Description"); } set { Set("Description", value); } }
+	}
+
+	/// <summary>
 	/// A milestone constraint: what happens to a control of the review viewer while the application
 	/// is in a process state.
 	/// </summary>

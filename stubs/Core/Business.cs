@@ -143,6 +143,37 @@ namespace Welririx.Core.Business
 			return s_ByType.Values.FirstOrDefault(m => type.IsAssignableFrom(m.Type));
 		}
 
+		private static FieldMap FieldAt(EntityMap map, string path)
+		{
+			string[] segs = path.Split('.');
+			FieldMap f = null;
+			for (int i = string.Equals(segs[0], map.Name, StringComparison.OrdinalIgnoreCase) ? 1 : 0; i < segs.Length; i++)
+			{
+				if (map == null || !map.Fields.TryGetValue(segs[i], out f)) return null;
+				map = f.Kind == FieldKind.Value ? null : For(f.Kind == FieldKind.Reference ? f.Type : ItemTypeOf(f.Type));
+			}
+			return f;
+		}
+
+		/// <summary>The type of the member a path ends at (a reference's key type for a reference).</summary>
+		public Type TypeAt(string path)
+		{
+			FieldMap f = FieldAt(this, path);
+			if (f == null) return typeof(string);
+			return f.Kind == FieldKind.Reference ? For(f.Type).KeyField.Type : f.Type;
+		}
+
+		/// <summary>True when a path ends at a reference or at a reference's key.</summary>
+		public bool IsReferencePath(string path)
+		{
+			FieldMap f = FieldAt(this, path);
+			if (f == null) return false;
+			if (f.Kind == FieldKind.Reference) return true;
+			int dot = path.LastIndexOf('.');
+			FieldMap owner = dot < 0 ? null : FieldAt(this, path.Substring(0, dot));
+			return owner != null && owner.Kind == FieldKind.Reference && For(owner.Type).KeyField == f;
+		}
+
 		/// <summary>The item type of a collection type.</summary>
 		public static Type ItemTypeOf(Type collectionType)
 		{
@@ -280,28 +311,30 @@ namespace Welririx.Core.Business
 			IsLoaded = true;
 		}
 
-		private Result LoadWhere(string where, List<object> args)
+		/// <summary>Fills the component from the first row of a query; a miss leaves it not loaded.</summary>
+		private Result LoadFirst(string sql, List<object> args)
 		{
 			m_Loading = true;
 			try
 			{
-				DataTable t = Db.Query("SELECT * FROM " + Map.Table + " WHERE " + where + " LIMIT 1", args);
-				if (t.Rows.Count == 0)
+				return Db.Guard(() =>
 				{
+					DataTable t = Db.Query(sql + " LIMIT 1", args);
 					IsLoaded = false;
-					return Result.NoDataFound;
-				}
-				Fill(t.Rows[0]);
-				return Result.Success;
-			}
-			catch (Exception ex)
-			{
-				return new Result(-1, ResultSeverity.Exception, ex.Message, ex);
+					if (t.Rows.Count == 0) return Result.NoDataFound;
+					Fill(t.Rows[0]);
+					return Result.Success;
+				});
 			}
 			finally
 			{
 				m_Loading = false;
 			}
+		}
+
+		private Result LoadWhere(string where, List<object> args)
+		{
+			return LoadFirst("SELECT * FROM " + Map.Table + " WHERE " + where, args);
 		}
 
 		public virtual Result LoadByKey()
@@ -341,22 +374,7 @@ namespace Welririx.Core.Business
 		{
 			QueryBuilder q = new QueryBuilder(Map);
 			string where = q.Where(ops);
-			m_Loading = true;
-			try
-			{
-				DataTable t = Db.Query(q.SelectRows(where, null) + " LIMIT 1", q.Args);
-				if (t.Rows.Count == 0) return Result.NoDataFound;
-				Fill(t.Rows[0]);
-				return Result.Success;
-			}
-			catch (Exception ex)
-			{
-				return new Result(-1, ResultSeverity.Exception, ex.Message, ex);
-			}
-			finally
-			{
-				m_Loading = false;
-			}
+			return LoadFirst(q.SelectRows(where, null), q.Args);
 		}
 
 		/// <summary>The columns and values to store: blank codes of references are stored as a space.</summary>
@@ -396,7 +414,7 @@ namespace Welririx.Core.Business
 
 		public virtual Result Add()
 		{
-			try
+			return Db.Guard(() =>
 			{
 				bool generated = Map.KeyField.Type == typeof(int) && !HasKey;
 				List<KeyValuePair<string, object>> cols = ColumnValues(!generated);
@@ -406,16 +424,12 @@ namespace Welririx.Core.Business
 				if (generated) m_Values[Map.KeyField.Name] = (int)id;
 				IsLoaded = true;
 				return Result.Success;
-			}
-			catch (Exception ex)
-			{
-				return new Result(-1, ResultSeverity.Exception, ex.Message, ex);
-			}
+			});
 		}
 
 		public virtual Result Update()
 		{
-			try
+			return Db.Guard(() =>
 			{
 				List<KeyValuePair<string, object>> cols = ColumnValues(false);
 				List<object> args = cols.Select(c => c.Value).ToList();
@@ -423,24 +437,16 @@ namespace Welririx.Core.Business
 				string sql = "UPDATE " + Map.Table + " SET " + string.Join(", ", cols.Select((c, i) => c.Key + " = @p" + i)) +
 					" WHERE " + Map.KeyField.Column + " = @p" + cols.Count;
 				return Db.Execute(sql, args) == 0 ? Result.NoDataFound : Result.Success;
-			}
-			catch (Exception ex)
-			{
-				return new Result(-1, ResultSeverity.Exception, ex.Message, ex);
-			}
+			});
 		}
 
 		public virtual Result Delete()
 		{
-			try
+			return Db.Guard(() =>
 			{
 				Db.Execute("DELETE FROM " + Map.Table + " WHERE " + Map.KeyField.Column + " = @p0", new List<object> { PeekKey() });
 				return Result.Success;
-			}
-			catch (Exception ex)
-			{
-				return new Result(-1, ResultSeverity.Exception, ex.Message, ex);
-			}
+			});
 		}
 
 		public virtual Result Clear()
@@ -554,7 +560,7 @@ namespace Welririx.Core.Business
 		{
 			m_Items.Clear();
 			m_Loaded = true;
-			try
+			return Db.Guard(() =>
 			{
 				QueryBuilder q = new QueryBuilder(EntityMap.For(typeof(T)));
 				string cond = q.Where(where);
@@ -572,11 +578,7 @@ namespace Welririx.Core.Business
 					m_Items.Add(item);
 				}
 				return m_Items.Count == 0 ? Result.NoDataFound : Result.Success;
-			}
-			catch (Exception ex)
-			{
-				return new Result(-1, ResultSeverity.Exception, ex.Message, ex);
-			}
+			});
 		}
 
 		public Result Add(object component)

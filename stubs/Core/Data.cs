@@ -309,7 +309,8 @@ namespace Welririx.Core.Data
 		/// <summary>Selects the given paths of the rows that meet the conditions into one table.</summary>
 		public Result Select_AsSingleTable(DBOperativeCollection select, DBOperativeCollection where, DBOperativeCollection orderBy, ref DataSetPager data)
 		{
-			try
+			DataSetPager result = null;
+			Result outcome = Db.Guard(() =>
 			{
 				QueryBuilder q = new QueryBuilder(EntityMap.ForName(m_Schema.Root));
 				string cond = q.Where(where);
@@ -317,14 +318,12 @@ namespace Welririx.Core.Data
 				DataTablePager table = new DataTablePager();
 				foreach (DataColumn c in rows.Columns) table.Columns.Add(c.ColumnName, typeof(object));
 				foreach (DataRow r in rows.Rows) table.Rows.Add(r.ItemArray);
-				data = new DataSetPager();
-				data.Tables.Add(table);
+				result = new DataSetPager();
+				result.Tables.Add(table);
 				return rows.Rows.Count == 0 ? Result.NoDataFound : Result.Success;
-			}
-			catch (Exception ex)
-			{
-				return new Result(-1, ResultSeverity.Exception, ex.Message, ex);
-			}
+			});
+			data = result ?? data;
+			return outcome;
 		}
 	}
 }

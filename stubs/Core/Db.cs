@@ -6,6 +6,7 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using Mono.Data.Sqlite;
+using Welririx.Core;
 
 namespace Welririx.Core.Data
 {
@@ -167,6 +168,19 @@ namespace Welririx.Core.Data
 				cmd.Parameters.Clear();
 				return Convert.ToInt64(cmd.ExecuteScalar());
 			});
+		}
+
+		/// <summary>Runs a database step; an exception becomes a failed result.</summary>
+		public static Result Guard(Func<Result> step)
+		{
+			try
+			{
+				return step();
+			}
+			catch (Exception ex)
+			{
+				return new Result(-1, ResultSeverity.Exception, ex.Message, ex);
+			}
 		}
 
 		/// <summary>The form a value is stored in: dates as sortable text, enums and flags as numbers.</summary>

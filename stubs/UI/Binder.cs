@@ -75,36 +75,5 @@ namespace Welririx.UI.Web
 			string s = Welririx.Core.Converter.CastToString(value);
 			return s.Trim().Length == 0 ? "" : s;
 		}
-
-		private static FieldMap FieldAt(EntityMap map, string path)
-		{
-			string[] segs = path.Split('.');
-			FieldMap f = null;
-			for (int i = string.Equals(segs[0], map.Name, StringComparison.OrdinalIgnoreCase) ? 1 : 0; i < segs.Length; i++)
-			{
-				if (map == null || !map.Fields.TryGetValue(segs[i], out f)) return null;
-				map = f.Kind == FieldKind.Value ? null : EntityMap.For(f.Kind == FieldKind.Reference ? f.Type : EntityMap.ItemTypeOf(f.Type));
-			}
-			return f;
-		}
-
-		/// <summary>The type of the member a path ends at (a reference's key type for a reference).</summary>
-		public static Type TypeAt(EntityMap map, string path)
-		{
-			FieldMap f = FieldAt(map, path);
-			if (f == null) return typeof(string);
-			return f.Kind == FieldKind.Reference ? EntityMap.For(f.Type).KeyField.Type : f.Type;
-		}
-
-		/// <summary>True when a path ends at a reference or at a reference's key.</summary>
-		public static bool IsReferencePath(EntityMap map, string path)
-		{
-			FieldMap f = FieldAt(map, path);
-			if (f == null) return false;
-			if (f.Kind == FieldKind.Reference) return true;
-			int dot = path.LastIndexOf('.');
-			FieldMap owner = dot < 0 ? null : FieldAt(map, path.Substring(0, dot));
-			return owner != null && owner.Kind == FieldKind.Reference && EntityMap.For(owner.Type).KeyField == f;
-		}
 	}
 }
