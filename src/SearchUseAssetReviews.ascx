@@ -15,8 +15,8 @@
   <w:SearchRange ID="srStartedDate" runat="server" Caption="Started" Bind="Review.StartDateTime" />
   <w:SearchRange ID="srCompletedDate" runat="server" Caption="Completed" Bind="Review.CompletedDateTime" />
   <w:SearchRange ID="srDueDate" runat="server" Caption="Due" Bind="Review.DueDate" />
-  <w:CheckBox ID="cbUnassignedOnly" runat="server" Text="Unassigned only" />
-  <w:CheckBox ID="cbNoResultRecorded" runat="server" Text="No result recorded" />
+  <w:CheckBox ID="cbUnassignedOnly" runat="server" Text="Unassigned only" Bind="Review.AssignedTo.EmployeeID" />
+  <w:CheckBox ID="cbNoResultRecorded" runat="server" Text="No result recorded" Bind="Review.ReviewResult.Code" />
   <w:Label ID="lblAddress" runat="server" Text="Address" />
   <w:UserControlContainer ID="uccAddress" runat="server" />
   <w:MapDrawer ID="MapDrawer1" runat="server" />

@@ -5,7 +5,7 @@
   <w:EditBox ID="ebReviewTypeCode" runat="server" Caption="Review Type" Bind="Review.ReviewType.Code" />
   <w:EditBox ID="ebApNumber" runat="server" Caption="Application #" Bind="Review.UseApplication.ApplicationNumber" Method="UseApplicationsPopup" />
   <w:SearchRange ID="srDue" runat="server" Caption="Due" Bind="Review.DueDate" />
-  <w:EditBox ID="ebGroupName" runat="server" Caption="Application Group" Method="OnGroupNamePopup" />
+  <w:EditBox ID="ebGroupName" runat="server" Caption="Application Group" Bind="Review.UseApplication.ApplicationGroup.ApplicationGroupName" Method="OnGroupNamePopup" />
 </w:GroupBox>
 <w:NavigationBar ID="NavigationBar1" runat="server">
   <w:Button ID="button1" runat="server" Text="Search" Method="PerformSearch" />

@@ -4,7 +4,7 @@
     <w:Button ID="btPrevious" runat="server" Text="Previous" Method="OnInfoPrevious" />
     <w:Button ID="btNext" runat="server" Text="Next" Method="OnInfoNext" />
     <w:Button ID="btEdit" runat="server" Text="Edit" Method="InfoEditButtonClicked" />
-    <w:Button ID="btSave" runat="server" Text="Save" Method="UpdateRule" />
+    <w:Button ID="btSave" runat="server" Text="Save" Method="UpdateRule" EditOnly="true" />
     <w:Button ID="btReports" runat="server" Text="Reports" />
     <w:Button ID="btClose" runat="server" Text="Close" Method="CloseView" />
     <w:Button ID="btApplication" runat="server" Text="Application" Method="OnApplicationViewer" />

@@ -30,5 +30,13 @@ namespace Welririx.CDR.Use.Tests
 				"content$srDueDate$from", "2027-03-01", "content$srDueDate$to", "2027-03-11"));
 			Assert.Equal(new[] { "2", "5" }, found.Rows("gUseReviews"));
 		}
+
+		[Fact]
+		public void UnassignedOnlyListsTheReviewsNobodyIsAssignedTo()
+		{
+			Page search = new Browser(m_Server).Get("/Shell.axd?user=JSMITH&applet=Welririx.Search.SearchApplet&key=~/SearchUseReviews.ascx");
+			Page found = search.Post(search.Name("button1"), "", Form.Values("content$cbUnassignedOnly", "on"));
+			Assert.Equal(new[] { "4", "12" }, found.Rows("gUseReviews"));
+		}
 	}
 }

@@ -58,9 +58,23 @@ namespace Welririx.CDR.Use.Tests
 		}
 
 		[Fact]
-		public void ApplicationKeyStartListsThatApplicationsPendingReviews()
+		public void ChosenGroupNarrowsTheList()
 		{
-			Assert.Equal(new[] { "8" }, Open("4").Rows("gUseReviews"));
+			Page search = Open();
+			Page popup = search.Post(search.Name("button3"));
+			Page chosen = Post(popup, "btSelect", popup.Select("gItems", "3"));
+			Assert.Equal("Harbor district", chosen.Value("ebGroupName"));
+			List<string> rows = chosen.Post(chosen.Name("button1")).Rows("gUseReviews");
+			Assert.Contains("8", rows);
+			Assert.DoesNotContain("2", rows);
+		}
+
+		[Fact]
+		public void ApplicationKeyStartListsThatApplicationsPendingReviewsWithoutCriteria()
+		{
+			Page page = Open("4");
+			Assert.Equal(new[] { "8" }, page.Rows("gUseReviews"));
+			Assert.DoesNotContain("gbSearchCriteria", page.Html);
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace Welririx.CDR.Use.Tests
 			Assert.True(zoning.Has("tabPage1_tab") && zoning.Has("tabPage5_tab"));
 			Assert.False(zoning.Has("tabPage3_tab") || zoning.Has("tabHistory_tab") || zoning.Has("tabPageHidden_tab"));
 			Page building = Open("3", "MJONES");
-			Assert.True(building.Has("tabPageHidden_tab"));
+			Assert.True(building.Has("tabPageHidden_tab") && building.Has("You do not have access to any part of this review."));
 			Assert.False(building.Has("tabPage1_tab"));
 		}
 
@@ -45,19 +45,24 @@ namespace Welririx.CDR.Use.Tests
 		}
 
 		[Fact]
-		public void EditedFieldIsStored()
+		public void EditedFieldsOfTheReviewAndItsApplicationAreStoredAsTyped()
 		{
 			Page review = Open("4").Post("tpReviewApplInfo", "tabPage1").Post("btEdit");
-			Page saved = review.Post("btSave", "", Form.Values(review.Name("hcReviewComments"), "Grade checked"));
+			Page info = review.Post("tpReviewApplInfo", "tabPage2", Form.Values(review.Name("hcReviewComments"), "Grade checked"));
+			Page saved = info.Post("btSave", "", Form.Values(info.Name("ebApplicationName"), "Main St sign (lit)"));
 			Assert.Contains("The record was saved.", saved.Messages());
 			Assert.Equal("Grade checked", m_Server.Scalar("SELECT COMMENTS FROM USEREVIEW WHERE APUSEREVIEWKEY = 4"));
+			Assert.Equal("Main St sign (lit)", m_Server.Scalar("SELECT APNAME FROM APUSE WHERE APUSEKEY = 2"));
 		}
 
 		[Fact]
-		public void SecondUserMayNotEdit()
+		public void SecondUserMayNotEditNorSave()
 		{
 			Page page = Open("2", "MJONES").Post("btEdit");
 			Assert.Contains("You do not have access to edit this review.", page.Messages());
+			string modified = m_Server.Scalar("SELECT LASTMODDTTM FROM USEREVIEW WHERE APUSEREVIEWKEY = 2");
+			page.Post("btSave");
+			Assert.Equal(modified, m_Server.Scalar("SELECT LASTMODDTTM FROM USEREVIEW WHERE APUSEREVIEWKEY = 2"));
 		}
 
 		[Fact]
@@ -66,6 +71,7 @@ namespace Welririx.CDR.Use.Tests
 			Page page = Open("2", "JSMITH", "&list=2,3,4").Post("tpReviewApplInfo", "tabPage1");
 			Page next = page.Post("btNext");
 			Assert.Equal("3", next.Value("ebReviewKey"));
+			Assert.Equal(new[] { "5" }, next.Rows("gReviewProblems"));
 			Assert.Equal("2", next.Post("btPrevious").Value("ebReviewKey"));
 		}
 
@@ -82,13 +88,23 @@ namespace Welririx.CDR.Use.Tests
 		}
 
 		[Fact]
-		public void DetailWithoutDeleteRightIsKept()
+		public void OnlyTheDetailsWithTheDeleteRightAreDeleted()
 		{
 			Page details = Open("2").Post("tpReviewApplInfo", "tpgReviewDetailsPage");
-			KeyValuePair<string, string> row = details.Select("gridReviewDetails", "3");
-			Page page = details.Post(details.Name("gridReviewDetails"), "delete", Form.Values(row.Key, row.Value));
-			Assert.Contains("gridReviewDetails: User does not have access to delete Measurements review details.", page.Messages());
-			Assert.Equal("1", m_Server.Scalar("SELECT COUNT(*) FROM USEREVIEWDETAIL WHERE REVIEWDETAILKEY = 3"));
+			KeyValuePair<string, string> rows = details.Select("gridReviewDetails", "3", "4");
+			Page page = details.Post(details.Name("gridReviewDetails"), "delete", Form.Values(rows.Key, rows.Value));
+			Assert.Equal(new[] { "gridReviewDetails: User does not have access to delete Measurements review details." }, page.Messages());
+			Assert.Equal("3", m_Server.Scalar("SELECT GROUP_CONCAT(REVIEWDETAILKEY) FROM USEREVIEWDETAIL WHERE REVIEWDETAILKEY IN (3, 4)"));
+		}
+
+		[Fact]
+		public void EditedApplicationDetailShowsInTheGrid()
+		{
+			Page details = Open("9").Post("tpReviewApplInfo", "tpgApplDetailsPage");
+			Page edit = details.Post(details.Name("btEditDetail"));
+			KeyValuePair<string, string> row = edit.Select("gDetails", "3");
+			Page back = edit.Post("btSaveDetail", "", Form.Values(row.Key, row.Value, "ebDetailDescription", "LED lighting, dimmable")).Post("btClose");
+			Assert.True(back.Has("LED lighting, dimmable"));
 		}
 
 		[Fact]

@@ -34,11 +34,11 @@ INSERT INTO ASSET VALUES (2, 'POLE-77');
 INSERT INTO DEPARTMENT VALUES ('PLAN', 'Planning'), ('FIRE', 'Fire');
 INSERT INTO APUSE VALUES
  (2, 'UA26-0001', 'Main St sign', 'Front of building', 2, 'REVIEW', 3, 2, 2, 2, 2, 0, 0, '2099-12-31 00:00:00',
-  15000, 12000, 40, 3, 12, 'HIGH', 'COMM', 'NEW', '2026-10-01 00:00:00', '2027-06-30 00:00:00', 'Illuminated sign'),
+  15000, 12000, 40, 3, 12, 'HIGH', 'COMM', 'NEW', '2026-10-01 00:00:00', '2027-06-30 00:00:00', 'Illuminated sign', 2),
  (3, 'UA26-0002', 'Harbor banner', 'Pier', 2, 'REVIEW', 3, NULL, NULL, 3, NULL, 0, 0, '2020-01-01 00:00:00',
-  500, 500, 5, 1, 2, 'LOW', 'COMM', 'NEW', NULL, NULL, 'Expired application'),
+  500, 500, 5, 1, 2, 'LOW', 'COMM', 'NEW', NULL, NULL, 'Expired application', 3),
  (4, 'UA26-0003', 'Harbor zoning', 'Harbor district', 3, 'OPEN', 2, NULL, NULL, 3, NULL, 0, 0, NULL,
-  0, 0, 0, 0, 0, 'LOW', 'RES', 'NEW', NULL, NULL, ' ');
+  0, 0, 0, 0, 0, 'LOW', 'RES', 'NEW', NULL, NULL, ' ', 3);
 INSERT INTO APPLICATIONGROUP VALUES (2, 'Downtown signs', 2), (3, 'Harbor district', 2);
 INSERT INTO USEREVIEWTYPE VALUES (2, 'ZON', 'Zoning Review', 2), (3, 'BLD', 'Building Review', 2),
  (4, 'BLG', 'Building Grade Review', 2), (5, 'FIR', 'Fire Review', 3);
@@ -86,7 +86,8 @@ INSERT INTO USEREVIEWPROBLEM VALUES
  (6, 6, 'HEIGHT', '2026-11-03 11:30:00', 'JSMITH', '1', ' ', NULL, ' ', ' ', ' ');
 -- Detail types with access id 0 have no access item: nobody may delete their details.
 INSERT INTO REVIEWDETAILTYPE VALUES (2, 'Site visit notes', 2, 8), (3, 'Measurements', 2, 0), (4, 'Inspection notes', 3, 8);
-INSERT INTO USEREVIEWDETAIL VALUES (2, 2, 2, 'Visited on 2 Nov'), (3, 2, 3, 'Sign 12 ft high');
+INSERT INTO USEREVIEWDETAIL VALUES (2, 2, 2, 'Visited on 2 Nov'), (3, 2, 3, 'Sign 12 ft high'),
+ (4, 2, 2, 'Second visit');
 INSERT INTO USEREVIEWDETAILLOG VALUES (2, 2, '2026-11-02 15:00:00', 'JSMITH', 'Detail added'),
  (3, 2, '2026-11-03 08:30:00', 'TBROWN', 'Visit date corrected');
 INSERT INTO APPDETAILTYPE VALUES (2, 'Signage plan', 2, 9), (3, 'Lighting', 2, 0), (4, 'Fire plan', 3, 9);

@@ -68,7 +68,7 @@ namespace Welririx.CDR.Use
 				.Field<double>("DeclaredValuation", "DECLVALUE").Field<double>("UseArea", "USEAREA").Field<int>("NoOfPlans", "NOOFPLANS")
 				.Field<int>("NoOfPages", "NOOFPAGES").Field<string>("Priority", "PRIORITY").Field<string>("OccupancyType", "OCCTYPE")
 				.Field<string>("WorkType", "WORKTYPE").Field<DateTime>("StartDate", "STARTDATE").Field<DateTime>("EndDate", "ENDDATE")
-				.Field<string>("Comments", "COMMENTS")
+				.Field<string>("Comments", "COMMENTS").Ref<ApplicationGroup>("ApplicationGroup", "APGROUPKEY")
 				.Children<ApplicationDetailCollection>("ApplicationDetails", "APUSEKEY").Children<ReviewCollection>("Reviews", "APUSEKEY");
 		}
 

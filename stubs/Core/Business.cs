@@ -196,6 +196,8 @@ namespace Welririx.Core.Business
 		private readonly Dictionary<string, object> m_Values = new Dictionary<string, object>();
 		private readonly Dictionary<string, object> m_Children = new Dictionary<string, object>();
 		private bool m_Loading;
+		/// <summary>A member of the loaded component was given another value since it was read or stored.</summary>
+		private bool m_Changed;
 
 		public IAccessUser User { get; set; }
 		public bool IsLoaded { get; private set; }
@@ -227,7 +229,7 @@ namespace Welririx.Core.Business
 			if (IsLoaded && Equals(old, key)) return;
 			m_Values.Clear();
 			m_Children.Clear();
-			IsLoaded = false;
+			IsLoaded = m_Changed = false;
 			m_Values[Map.KeyField.Name] = key;
 		}
 
@@ -252,6 +254,8 @@ namespace Welririx.Core.Business
 		{
 			if (string.Equals(name, Map.KeyField.Name, StringComparison.OrdinalIgnoreCase)) { SetKey(value); return; }
 			EnsureLoaded(name);
+			object old;
+			if (IsLoaded && !(m_Values.TryGetValue(name, out old) && Equals(old, value))) m_Changed = true;
 			m_Values[name] = value;
 		}
 
@@ -309,6 +313,7 @@ namespace Welririx.Core.Business
 				}
 			}
 			IsLoaded = true;
+			m_Changed = false;
 		}
 
 		/// <summary>Fills the component from the first row of a query; a miss leaves it not loaded.</summary>
@@ -320,7 +325,7 @@ namespace Welririx.Core.Business
 				return Db.Guard(() =>
 				{
 					DataTable t = Db.Query(sql + " LIMIT 1", args);
-					IsLoaded = false;
+					IsLoaded = m_Changed = false;
 					if (t.Rows.Count == 0) return Result.NoDataFound;
 					Fill(t.Rows[0]);
 					return Result.Success;
@@ -427,17 +432,25 @@ namespace Welririx.Core.Business
 			});
 		}
 
+		/// <summary>Stores the component, and the components it refers to whose members were changed
+		/// through it (a page's boxes bound to a path such as UseApplication.Location).</summary>
 		public virtual Result Update()
 		{
-			return Db.Guard(() =>
+			Result result = Db.Guard(() =>
 			{
 				List<KeyValuePair<string, object>> cols = ColumnValues(false);
 				List<object> args = cols.Select(c => c.Value).ToList();
 				args.Add(PeekKey());
 				string sql = "UPDATE " + Map.Table + " SET " + string.Join(", ", cols.Select((c, i) => c.Key + " = @p" + i)) +
 					" WHERE " + Map.KeyField.Column + " = @p" + cols.Count;
+				m_Changed = false;
 				return Db.Execute(sql, args) == 0 ? Result.NoDataFound : Result.Success;
 			});
+			foreach (BusinessComponent changed in m_Children.Values.OfType<BusinessComponent>().Where(c => c.m_Changed).ToList())
+			{
+				result += changed.Update();
+			}
+			return result;
 		}
 
 		public virtual Result Delete()
@@ -453,7 +466,7 @@ namespace Welririx.Core.Business
 		{
 			m_Values.Clear();
 			m_Children.Clear();
-			IsLoaded = false;
+			IsLoaded = m_Changed = false;
 			return Result.Success;
 		}
 

@@ -39,7 +39,9 @@ namespace Welririx.UI.Web.Controls
 			if (ViewOnly) ReadOnly = true;
 			w.Write("<span class=\"field\">");
 			if (Caption != null) w.Write("<label for=\"" + ClientID + "\">" + HttpUtility.HtmlEncode(Caption) + (Required ? " *" : "") + "</label> ");
-			base.Render(w);
+			// A multi-line box is written without indenting, so its text starts right after the line
+			// break that the browser drops: what it posts back is the text as it was.
+			base.Render(TextMode == WC.TextBoxMode.MultiLine ? new HtmlTextWriter(w.InnerWriter, "") : w);
 			if (Method != null && Enabled && !ReadOnly) w.Write(" <a class=\"lookup\" href=\"" + Page.ClientScript.GetPostBackClientHyperlink(this, "lookup") + "\">...</a>");
 			if (Message != null) w.Write(" <span class=\"validation\" id=\"" + ClientID + "_msg\">" + HttpUtility.HtmlEncode(Message) + "</span>");
 			w.Write("</span>");
@@ -85,13 +87,15 @@ namespace Welririx.UI.Web.Controls
 		public string Method { get; set; }
 		/// <summary>The ID of the box a lookup button acts for: the method sees it as the source.</summary>
 		public string Source { get; set; }
+		/// <summary>Offered only while the viewer's page is in edit mode (the viewer's Save).</summary>
+		public bool EditOnly { get; set; }
 		/// <summary>The values the method is called with.</summary>
 		internal object[] Args;
 
 		protected override void OnClick(EventArgs e)
 		{
 			base.OnClick(e);
-			if (Method != null) ((Page)Page).Dispatch(this, Method, Args ?? new object[0]);
+			if (Method != null && !(EditOnly && ((Page)Page).ViewOnly)) ((Page)Page).Dispatch(this, Method, Args ?? new object[0]);
 		}
 	}
 

@@ -76,11 +76,14 @@ namespace Welririx.UI.Web.Controls
 			}
 		}
 
-		/// <summary>Makes the grid read its rows again.</summary>
+		/// <summary>Makes the grid read its rows again; to reload, a collection that a component owns is
+		/// first read again from the database.</summary>
 		public Result Refresh(bool reload)
 		{
 			m_Rows = null;
-			return Result.Success;
+			ComponentCollectionBase coll = Source as ComponentCollectionBase;
+			Result result = reload && Table == null && coll != null && coll.ParentKey > 1 ? coll.LoadByKey() : Result.Success;
+			return result.IsSuccess ? Result.Success : result;
 		}
 
 		public Result AddData(DataTable table) { return AddData(table, true); }

@@ -104,12 +104,15 @@ namespace Welririx.UI.Web
 			return Result.Success;
 		}
 
-		/// <summary>Makes a tab page the one shown.</summary>
+		/// <summary>Makes a tab page the one shown, filling it as a click on its header would.</summary>
 		public Result SetCurrentTab(string paneId, string tabId)
 		{
 			Window w = Desktop.WindowOf(this);
 			if (w != null) w.ActiveTabs[paneId] = tabId;
-			return Result.Success;
+			TabPage tab = FindControl(tabId) as TabPage;
+			if (w == null || tab == null || tab.HasContent || tab.Method == null) return Result.Success;
+			Result result = Invoke(tab.Method, new object[] { tabId }) as Result ?? Result.Success;
+			return result + RunInitialLoad(tabId);
 		}
 	}
 }

@@ -152,16 +152,33 @@ namespace Welririx.UI.Web.Controls
 			Window.Contained[container.UniqueID] = applet;
 			Prepare(applet);
 			applet.RunSetDefaultValues();
-			object key = null;
-			if (container.KeyProperty != null)
-			{
-				PropertyInfo p = owner.GetType().GetProperty(container.KeyProperty);
-				key = p == null ? null : p.GetValue(owner, null);
-			}
+			object key = applet.StartKey = KeyOf(container);
 			applet.RunRetrieve();
 			((ContainedVisualApplet)applet).InitViewEx(key, container);
 			applet.RunInitialLoad();
 			applet.EndEvent();
+		}
+
+		/// <summary>The value of the container's KeyProperty on the applet that owns it.</summary>
+		private object KeyOf(UserControlContainer container)
+		{
+			VisualApplet owner = OwnerApplet(container.Parent);
+			PropertyInfo p = container.KeyProperty == null ? null : owner.GetType().GetProperty(container.KeyProperty);
+			return p == null ? null : p.GetValue(owner, null);
+		}
+
+		/// <summary>Starts again the contained applets whose owner has moved to another key (a viewer's
+		/// next or previous record) since they started.</summary>
+		private void RestartMovedContainers()
+		{
+			foreach (UserControlContainer container in All(this).OfType<UserControlContainer>().ToList())
+			{
+				VisualApplet applet;
+				if (!Window.Contained.TryGetValue(container.UniqueID, out applet) || Equals(applet.StartKey, KeyOf(container))) continue;
+				Window.Contained.Remove(container.UniqueID);
+				applet.CloseView();
+				StartContained(container);
+			}
 		}
 
 		protected override void OnLoad(EventArgs e)
@@ -193,6 +210,7 @@ namespace Welririx.UI.Web.Controls
 
 		private void Show()
 		{
+			RestartMovedContainers();
 			BindAll();
 			ApplyPending();
 			Collect(false);
@@ -217,6 +235,16 @@ namespace Welririx.UI.Web.Controls
 			Response.Redirect(top != null ? top.Url : VirtualPathUtility.ToAbsolute("~/Shell.axd"), false);
 			Context.ApplicationInstance.CompleteRequest();
 			return true;
+		}
+
+		/// <summary>True for the page of a viewer with an edit button that is not in edit mode.</summary>
+		internal bool ViewOnly
+		{
+			get
+			{
+				InfoViewerApplet viewer = Window == null ? null : Window.Applet as InfoViewerApplet;
+				return viewer != null && !viewer.IsEditing && All(this).OfType<Button>().Any(b => b.Method == "InfoEditButtonClicked");
+			}
 		}
 
 		/// <summary>True for a page built from its applet's state, shown again after each event.</summary>
@@ -391,10 +419,20 @@ namespace Welririx.UI.Web.Controls
 		{
 			VisualApplet a = OwnerApplet(grid);
 			GridState gs = grid.State;
-			gs.DeletedKeys.Clear();
-			gs.DeletedKeys.AddRange(gs.SelectedRows.Select(r => r.Key).ToList());
-			if (gs.DeletedKeys.Count == 0) { Show(); return; }
-			RunEvent(a, grid.ID, () => a.RunDeleteGridRows(gs));
+			List<object> keys = gs.SelectedRows.Select(r => r.Key).ToList();
+			if (keys.Count == 0) { Show(); return; }
+			// The applet deletes the rows one at a time: DeletedKeys holds the row in hand, so an
+			// override that checks each key lets only the allowed rows go.
+			RunEvent(a, grid.ID, () =>
+			{
+				foreach (object key in keys)
+				{
+					gs.DeletedKeys.Clear();
+					gs.DeletedKeys.Add(key);
+					a.RunDeleteGridRows(gs);
+				}
+				gs.DeletedKeys.Clear();
+			});
 		}
 
 		internal void Zoom(Grid grid, string moniker, object key)
@@ -420,8 +458,9 @@ namespace Welririx.UI.Web.Controls
 			{
 				if (!OwnerApplet(b).GetType().GetMethods().Any(m => m.Name == b.Method)) b.Visible = false;
 			}
-			InfoViewerApplet viewer = Window.Applet as InfoViewerApplet;
-			if (viewer != null && !viewer.IsEditing && All(this).OfType<Button>().Any(b => b.Method == "InfoEditButtonClicked"))
+			bool viewOnly = ViewOnly;
+			foreach (Button b in All(this).OfType<Button>()) if (b.EditOnly) b.Enabled = !viewOnly;
+			if (viewOnly)
 			{
 				foreach (EditBox box in All(this).OfType<EditBox>()) if (!string.IsNullOrEmpty(box.Bind)) box.ViewOnly = true;
 			}

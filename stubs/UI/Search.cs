@@ -25,7 +25,8 @@ namespace Welririx.Search
 	/// <summary>
 	/// An applet whose control holds search criteria and a grid: the criteria controls narrow the
 	/// search by their Bind paths (an edit box by "begins with" for text and "equals" otherwise, a
-	/// search range from-to), together with the conditions given at the start.
+	/// search range from-to, a ticked check box by yes or blank), together with the conditions given
+	/// at the start.
 	/// </summary>
 	public class SearchApplet : VisualApplet
 	{
@@ -55,13 +56,7 @@ namespace Welririx.Search
 		{
 			Result r = base.InitialLoad();
 			if (GetStateValue(SearchOnOpen) != null) r += PerformSearch();
-			if (GetStateValue("Search.HideCriteria") != null)
-			{
-				foreach (object key in VContext.ControlValues.Keys.Cast<object>().ToList())
-				{
-					if (key.ToString().StartsWith("gbSearchCriteria")) ShowControl(key.ToString(), false);
-				}
-			}
+			if (GetStateValue("Search.HideCriteria") != null) r += ShowControl("gbSearchCriteria", false);
 			return r;
 		}
 
@@ -117,7 +112,9 @@ namespace Welririx.Search
 			}
 			if (value is bool)
 			{
-				if ((bool)value) ops.Add(new IDOperativeByCommonID("", path, ComparisonOperator.Equal, true));
+				// A ticked box keeps the records whose yes/no member is yes, or whose member of another
+				// type is blank (a code or employee stored as a space).
+				if ((bool)value) ops.Add(new IDOperativeByCommonID("", path, ComparisonOperator.Equal, map.TypeAt(path) == typeof(bool) ? (object)true : " "));
 				return;
 			}
 			object typed = Typed(map, path, value);

@@ -129,6 +129,8 @@ namespace Welririx.UI.Web
 
 		internal Desktop Desktop;
 		internal VisualApplet ContainerApplet;
+		/// <summary>The owner's key a contained applet was started with.</summary>
+		internal object StartKey;
 		internal bool Ended;
 
 		public string Moniker { get; private set; }
@@ -217,7 +219,7 @@ namespace Welririx.UI.Web
 			return null;
 		}
 
-		/// <summary>Deletes the components of the grid's deleted rows and reloads its collection.</summary>
+		/// <summary>Deletes the components of the grid's deleted rows and reloads its rows.</summary>
 		internal Result RunDeleteGridRows(GridState gs) { return DeleteGridRows(gs); }
 		protected virtual Result DeleteGridRows(GridState gs)
 		{
@@ -230,8 +232,6 @@ namespace Welririx.UI.Web
 				item.PrimaryKey = key;
 				result += item.Delete();
 			}
-			if (coll is ComponentCollectionBase && ((ComponentCollectionBase)coll).ParentKey > 1) result += coll.Load();
-			gs.DeletedKeys.Clear();
 			gs.Refresh(true);
 			return result;
 		}
