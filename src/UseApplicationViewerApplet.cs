@@ -76,7 +76,6 @@ namespace Welririx.CDR.Use
 			{
 				detail.Description = Converter.CastToString(GetControlValue("ebDetailDescription"));
 				result = detail.Update();
-				((UseApplication)CompList.GetByID(m_APP)).ApplicationDetails.Load();
 				gs.Refresh(true);
 			}
 			return result;

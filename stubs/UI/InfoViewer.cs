@@ -110,9 +110,7 @@ namespace Welririx.UI.Web
 			Window w = Desktop.WindowOf(this);
 			if (w != null) w.ActiveTabs[paneId] = tabId;
 			TabPage tab = FindControl(tabId) as TabPage;
-			if (w == null || tab == null || tab.HasContent || tab.Method == null) return Result.Success;
-			Result result = Invoke(tab.Method, new object[] { tabId }) as Result ?? Result.Success;
-			return result + RunInitialLoad(tabId);
+			return w == null || tab == null || tab.HasContent || tab.Method == null ? Result.Success : FillTabPage(tab);
 		}
 	}
 }

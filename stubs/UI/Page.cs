@@ -408,11 +408,7 @@ namespace Welririx.UI.Web.Controls
 				return;
 			}
 			VisualApplet a = OwnerApplet(tab);
-			RunEvent(a, pane.ID, () =>
-			{
-				a.Invoke(tab.Method, new object[] { tabId });
-				a.RunInitialLoad(tabId);
-			});
+			RunEvent(a, pane.ID, () => a.FillTabPage(tab));
 		}
 
 		internal void DeleteRows(Grid grid)

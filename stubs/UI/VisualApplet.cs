@@ -188,6 +188,8 @@ namespace Welririx.UI.Web
 		public virtual Result InitView(object key) { return InitView(); }
 		internal Result RunInitialLoad() { return InitialLoad(); }
 		internal Result RunInitialLoad(string id) { return InitialLoad(id); }
+		/// <summary>Fills a tab page through its applet method, as a click on its header does.</summary>
+		internal Result FillTabPage(TabPage tab) { return (Invoke(tab.Method, new object[] { tab.ID }) as Result ?? Result.Success) + InitialLoad(tab.ID); }
 		protected virtual Result InitialLoad() { return Result.Success; }
 		protected virtual Result InitialLoad(string id) { return Result.Success; }
 		internal void RunRetrieve() { RetrieveStateSettings(); }
