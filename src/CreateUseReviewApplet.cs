@@ -1,6 +1,7 @@
 #region namespaces.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Welririx.CDR;
 using Welririx.Core;
 using Welririx.Core.AccessControl;
@@ -346,7 +347,7 @@ namespace Welririx.CDR.Use
 						else if  (objRevTypeColl.Count == 1)
 						{
 							IReviewType objRevType = NewComponent<IReviewType>();
-							objRevType.Code = strReviewType;
+							objRevType.Code = objRevTypeColl.Cast<IReviewType>().First().Code;
 							objRevType.ApplicationType.ApplicationTypeKey = objUseReview.UseApplication.ApplicationType.ApplicationTypeKey;
 							objRevType.Load();
 							rslt += SetControlValueContaining( "ebReviewDescription",

@@ -123,20 +123,20 @@ namespace Welririx.CDR.Use
         }
 
         /// <summary>
-        /// Rebuilds the rows for the given user on each call; gridId and parameters are not used,
-        /// and the result of the query is not checked, so a failed query leaves dt null.
+        /// Rebuilds the rows for the given user on each call; gridId and parameters are not used.
+        /// A failed query leaves the grid as it was and is returned.
         /// </summary>
         public Result UpdateToDoListGrid(string gridId, GridState gstate, IAccessUser user, StringDictionary parameters)
         {
             DataTablePager dt = null;
-            ReturnDataTable(user.Employee.EmployeeID, out dt);
+            Result result = ReturnDataTable(user.Employee.EmployeeID, out dt);
 
-            if (gstate != null)
+            if (result.IsSuccess && gstate != null)
             {
                 gstate.AddData(dt, false);
             }
 
-            return Result.Success;
+            return result;
         }
 
         public Result SetToDoListGridId(string gridId)

@@ -131,9 +131,7 @@ using Welririx.Unity.Search;
 				IReview review = (IReview)CompList.GetByID(m_UseReview);
 
 				review.Clear();
-				// Here the key goes into ReviewProblems.Review, while InitViewEx puts it into
-				// ReviewKey; each path loads the review through its own property.
-				review.ReviewProblems.Review = (int)key;
+				review.ReviewKey = (int)key;
 				result = review.LoadByKey();
 			}
 

@@ -1131,7 +1131,7 @@ namespace Welririx.CDR.Use
 
             if (cmpUseApp != null)
             {
-                CallChildApplet("Welririx.CDR.Use.UseApplicationDetailApplet", 
+                result = CallChildApplet("Welririx.CDR.Use.UseApplicationDetailApplet", 
                     new EventDelegate(UpdateDetailsGrid), cmpUseApp);
             }
 
@@ -1164,7 +1164,7 @@ namespace Welririx.CDR.Use
                                 sAccessPath = sAccessPath.Remove(indexOf, sAccessPath.Length - indexOf);//remove last slash 
                                 if (CurrentUser.HaveAccRight(sAccessPath + "/Delete", "CDR/Use/Status Codes/Application Detail/Delete/Status/" + cmp.UseApplication.UseApplicationStatus.Code))
                                 {
-                                    result += base.DeleteGridRows(gs);
+                                    result += cmp.Delete();
                                 }
                                 else
                                 {
@@ -1204,7 +1204,7 @@ namespace Welririx.CDR.Use
                                 sAccessPath = sAccessPath.Remove(indexOf, sAccessPath.Length - indexOf);//remove last slash 
                                 if (CurrentUser.HaveAccRight(sAccessPath + "/Delete", "CDR/Use/Status Codes/Review/Review Detail/Delete/Status/" + cmp.Review.UseApplication.UseApplicationStatus.Code))
                                 {
-                                    result += base.DeleteGridRows(gs);
+                                    result += cmp.Delete();
                                 }
                                 else
                                 {

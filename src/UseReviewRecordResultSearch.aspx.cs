@@ -135,7 +135,7 @@ namespace Welririx.CDR.Use
 
         /// <summary>
         /// Handles the group popup closing. For each selected row it stores the group key and
-        /// writes the group name into the control that opened the popup.
+        /// writes the group name into the group name box that opened the popup.
         /// </summary>
         public Result OnGroupClosePopup(params object[] val)
         {
@@ -162,7 +162,7 @@ namespace Welririx.CDR.Use
                                 }
                                 else if (cell.Column.Bind.CompareTo("ApplicationGroup.ApplicationGroupName") == 0)
                                 {
-                                    SetControlValue(VContext.SourceID, cell.Value.ToString());
+                                    SetControlValueContaining("ebGroupName", cell.Value.ToString());
                                 }
                             }
                         }

@@ -1405,7 +1405,7 @@ namespace Welririx.CDR.Use
                             if (CurrentUser.HaveAccRight(accPath + "/Delete",   "CDR/Use/Status Codes/Application Detail/Delete/Status/" + appDetail.UseApplication.UseApplicationStatus.Code))
                             {
                                 // ok alright, user can delete this, delete next as long as it can
-                                result += base.DeleteGridRows(gs);
+                                result += appDetail.Delete();
                             }
                             else
                             {
@@ -1457,7 +1457,7 @@ namespace Welririx.CDR.Use
                           if (CurrentUser.HaveAccRight(accPath + "/Delete", "CDR/Use/Status Codes/Review/Review Detail/Delete/Status/" + rd.Review.UseApplication.UseApplicationStatus.Code))
                             {
                                 // ok alright, user can delete this, delete next as long as it can
-                                result += base.DeleteGridRows(gs);
+                                result += rd.Delete();
                             }
                             else
                             {

@@ -33,6 +33,8 @@ namespace Welririx.CDR.Use.Tests
 			Assert.Equal("BLD", create.Value("ebReviewType"));
 			Assert.Equal("Building Review", create.Value("ebReviewDescription"));
 			Assert.Contains("Successfully created Review #", create.Post("btSave").Html);
+			Page unique = Start().Post("btSave", "", Form.Values("ebReviewType", "ZO", "ebAssignedTo", "JSMITH"));
+			Assert.Equal("Zoning Review", unique.Value("ebReviewDescription"));
 		}
 
 		[Theory]
