@@ -19,9 +19,9 @@ namespace Welririx.CDR.Use
 	{
 		#region Welririx Variables
 		/// <summary>
-		/// Relative to PagePath. The file name has to match the page file exactly as it is spelled.
+		/// The resolve page, relative to PagePath.
 		/// </summary>
-		private const string m_UPDATEStatusPage = "/UseResolveReviewPorblems.aspx";
+		private const string m_UPDATEStatusPage = "/UseResolveReviewProblems.aspx";
 
 		private const int m_PageWidth = 800;
 		private const int m_PageHeight = 600;

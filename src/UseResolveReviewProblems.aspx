@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="Welririx.CDR.Use.UseResolveReviewPorblems" %>
+<%@ Page Language="C#" Inherits="Welririx.CDR.Use.UseResolveReviewProblems" %>
 <html><head><title>Resolve Problems</title></head><body><form id="form1" runat="server">
   <w:NavigationBar ID="nbResolve" runat="server">
     <w:Button ID="btSave" runat="server" Text="Save" Method="OnClickSave" />

@@ -12,7 +12,7 @@ namespace Welririx.CDR.Use
 	/// <summary>
 	/// Page for resolving a review problem.
 	/// </summary>
-	public class UseResolveReviewPorblems : Welririx.UI.Web.Controls.Page
+	public class UseResolveReviewProblems : Welririx.UI.Web.Controls.Page
 	{
 		/// <summary>
 		/// Control fields bound by ID to the resolve page markup. They show the values of the
