@@ -166,7 +166,7 @@ namespace Welririx.CDR.Use
 		public Result InitView( IUseApplication comp )
 		{
 			// Throws if comp is null, because ApplicationNumber is read before any check.
-			return InitView( (object)comp.ApplicationNumber );
+			return InitView( comp.ApplicationNumber );
 		}
 		/// <summary>
 		/// This is used to open the Applet with a key
@@ -192,13 +192,13 @@ namespace Welririx.CDR.Use
 			if (strApplicationNumber != null)
 			{
 				IReview objUseReview = (IReview)this.CompList.GetByID(m_REVIEW);
-				objUseReview.UseApplication.ApplicationNumber = (string) strApplicationNumber; 
+				objUseReview.UseApplication.ApplicationNumber = strApplicationNumber; 
 
 				//Setting the new Use To the review
 				IUseApplication objApplication = (IUseApplication)this.CompList.GetByID("UseApplication");
 				if (objApplication != null)
 				{
-					objApplication.ApplicationNumber = (string)strApplicationNumber; 
+					objApplication.ApplicationNumber = strApplicationNumber; 
 				}
 
 			}
@@ -555,7 +555,7 @@ namespace Welririx.CDR.Use
 										// hardcode a 2 in there
 										if ( ! CDRUtils.ValidateFilterCode( CDRProductFamily.Use, 
 											CDRFilterCodeGroupType.ReviewResult,
-											objUseReview.ReviewType.ReviewTypeKey, (string)objUseReview.ReviewResult.Code, 
+											objUseReview.ReviewType.ReviewTypeKey, objUseReview.ReviewResult.Code, 
 											this.CurrentUser) ) 
 										{
 											result += DisplayMessage("InvalidResult", "ebReviewResult");
@@ -647,7 +647,7 @@ namespace Welririx.CDR.Use
 		{
 			Result result = Result.Success;
 			object[] objUseSearchCriteria = new object[1];
-			objUseSearchCriteria[0] = (Boolean) true;
+			objUseSearchCriteria[0] = true;
            
 			// Remember which control started the popup so that PopupClosed can write the pick back
 			// into it.

@@ -53,7 +53,7 @@ namespace Welririx.CDR.Use
                     IReview rkey = CompList.GetById<IReview>(m_Review);
                     if (rkey != null)
                     {
-                        Key = (int)rkey.ReviewKey;
+                        Key = rkey.ReviewKey;
                     }
                 }
                 return Key;
@@ -345,7 +345,7 @@ namespace Welririx.CDR.Use
                     SaveStateValue("IsZoomView", (bool)oParam[1]);
                 }
 
-                result = InitView((object)reviewKey);
+                result = InitView(reviewKey);
             }
             else
             {

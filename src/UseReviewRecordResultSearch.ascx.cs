@@ -70,7 +70,7 @@ namespace Welririx.CDR.Use
         {
             get
             {
-                return ((Context)VContext).InstanceId + "_SOURCE";
+                return VContext.InstanceId + "_SOURCE";
             }
         }
 
@@ -82,9 +82,9 @@ namespace Welririx.CDR.Use
             // employee ID is not a single space, the search is also narrowed to reviews assigned
             // to that employee.
             rOps.Add(new IDOperativeByCommonID("CDR.Use", "Review.ReviewResult.Code", ComparisonOperator.EqualsTo, " "));
-            if (((IAccessUserBase)CurrentUser).Employee.EmployeeID != " ")
+            if (CurrentUser.Employee.EmployeeID != " ")
             {
-                rOps.Add(new IDOperativeByCommonID("CDR.Use", "Review.AssignedTo.EmployeeID", ComparisonOperator.EqualsTo, ((IAccessUserBase)CurrentUser).Employee.EmployeeID.ToString()));
+                rOps.Add(new IDOperativeByCommonID("CDR.Use", "Review.AssignedTo.EmployeeID", ComparisonOperator.EqualsTo, CurrentUser.Employee.EmployeeID.ToString()));
             }
             return base.InitView(true, base.PagePath + @"/UseReviewRecordResultSearch.ascx", rOps);
         }
@@ -99,9 +99,9 @@ namespace Welririx.CDR.Use
 
             rOps.Add(new IDOperativeByCommonID("CDR.Use", "Review.UseApplication.UseApplicationKey", ComparisonOperator.EqualsTo, key));
             rOps.Add(new IDOperativeByCommonID("CDR.Use", "Review.ReviewResult.Code", ComparisonOperator.EqualsTo, " "));
-            if (((IAccessUserBase)CurrentUser).Employee.EmployeeID != " ")
+            if (CurrentUser.Employee.EmployeeID != " ")
             {
-                rOps.Add(new IDOperativeByCommonID("CDR.Use", "Review.AssignedTo.EmployeeID", ComparisonOperator.EqualsTo, ((IAccessUserBase)CurrentUser).Employee.EmployeeID.ToString()));
+                rOps.Add(new IDOperativeByCommonID("CDR.Use", "Review.AssignedTo.EmployeeID", ComparisonOperator.EqualsTo, CurrentUser.Employee.EmployeeID.ToString()));
             }
             return base.InitView(false,true,base.PagePath + @"/UseReviewRecordResultSearch.ascx", rOps);
         }

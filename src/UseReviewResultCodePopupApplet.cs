@@ -33,7 +33,7 @@ namespace Welririx.CDR.Use
 
         protected string SessionPopupSource
         {
-            get { return ((Welririx.Core.Context)VContext).InstanceId + "_SOURCE"; }
+            get { return VContext.InstanceId + "_SOURCE"; }
         }
      
         #region Method Overrides

@@ -1803,7 +1803,7 @@ namespace Welririx.CDR.Use
               {
                   DBOperativeCollection dbopFilter = new DBOperativeCollection();
 
-                  dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerSiteTab));
+                  dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerSiteTab));
                   dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, ua.ProcessState.ProcessStateKey));
 
                   result = ieConstraint.Load(dbopFilter);
@@ -2015,7 +2015,7 @@ namespace Welririx.CDR.Use
                   //iniate Use Review Viewer Info tab controls
                   if (loadingPage == "UseReviewInfoTab")
                   {
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabCalculatedValuation));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabCalculatedValuation));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2047,7 +2047,7 @@ namespace Welririx.CDR.Use
                       // last load's result is returned.
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabDeclaredValuation));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabDeclaredValuation));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2075,7 +2075,7 @@ namespace Welririx.CDR.Use
 
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabUseArea));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabUseArea));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2103,7 +2103,7 @@ namespace Welririx.CDR.Use
 
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabWorkType));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabWorkType));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2142,7 +2142,7 @@ namespace Welririx.CDR.Use
 
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabApNameAndNumber));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabApNameAndNumber));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2170,7 +2170,7 @@ namespace Welririx.CDR.Use
 
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabNoOfPlans));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabNoOfPlans));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2198,7 +2198,7 @@ namespace Welririx.CDR.Use
 
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabNoOfPages));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabNoOfPages));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2226,7 +2226,7 @@ namespace Welririx.CDR.Use
 
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabPriority));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabPriority));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2265,7 +2265,7 @@ namespace Welririx.CDR.Use
 
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabOccPermitInd));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabOccPermitInd));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2304,7 +2304,7 @@ namespace Welririx.CDR.Use
 
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabComment));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabComment));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2333,7 +2333,7 @@ namespace Welririx.CDR.Use
 
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabStartDate));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabStartDate));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2361,7 +2361,7 @@ namespace Welririx.CDR.Use
 
                       dbopFilter = new DBOperativeCollection();
                       ieConstraint.Clear();
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabEndDate));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabEndDate));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2390,7 +2390,7 @@ namespace Welririx.CDR.Use
                   //iniate Use Review Viewer Site Tab controls
                   else if (loadingPage == "UseReviewSiteTab")
                   {
-                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerSiteTab));
+                      dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerSiteTab));
                       dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                       result = ieConstraint.Load(dbopFilter);
@@ -2471,7 +2471,7 @@ namespace Welririx.CDR.Use
                     DBOperativeCollection dbopFilter = new DBOperativeCollection();
 
                     // this is added here to check the Calculated Valuation Control
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabCalculatedValuation));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabCalculatedValuation));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);
@@ -2498,7 +2498,7 @@ namespace Welririx.CDR.Use
                     ieConstraint.Clear();
 
                     // this is added here to check the Declared Valuation Control
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabDeclaredValuation));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabDeclaredValuation));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);
@@ -2521,7 +2521,7 @@ namespace Welririx.CDR.Use
                     ieConstraint.Clear();
 
                     // this is added here to check the use area 
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabUseArea));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabUseArea));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);
@@ -2544,7 +2544,7 @@ namespace Welririx.CDR.Use
                     ieConstraint.Clear();
 
                     // this is added here to check the work type control 
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabWorkType));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabWorkType));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);
@@ -2573,7 +2573,7 @@ namespace Welririx.CDR.Use
                     ieConstraint.Clear();
 
                     // this is added here to check the application name control 
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabApNameAndNumber));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabApNameAndNumber));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);
@@ -2596,7 +2596,7 @@ namespace Welririx.CDR.Use
                     ieConstraint.Clear();
 
                     // this is added here to check the no of plans control 
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabNoOfPlans));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabNoOfPlans));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);
@@ -2619,7 +2619,7 @@ namespace Welririx.CDR.Use
                     ieConstraint.Clear();
 
                     // this is added here to check the no of pages control 
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabNoOfPages));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabNoOfPages));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);
@@ -2642,7 +2642,7 @@ namespace Welririx.CDR.Use
                     ieConstraint.Clear();
 
                     // this is added here to check the priority control 
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabPriority));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabPriority));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);
@@ -2671,7 +2671,7 @@ namespace Welririx.CDR.Use
                     ieConstraint.Clear();
 
                     // this is added here to check the occupancy indicator control 
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabOccPermitInd));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabOccPermitInd));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);
@@ -2698,7 +2698,7 @@ namespace Welririx.CDR.Use
                     ieConstraint.Clear();
 
                     // this is added here to check the comments control 
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerInfoTabComment));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerInfoTabComment));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);
@@ -2721,7 +2721,7 @@ namespace Welririx.CDR.Use
                     ieConstraint.Clear();
 
                     // this is added here to check the use review viewer site tab
-                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, (CDRConstraintControlEnum)CDRConstraintControlEnum.UseReviewViewerSiteTab));
+                    dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.ConstraintControlType", ComparisonOperator.Equals, CDRConstraintControlEnum.UseReviewViewerSiteTab));
                     dbopFilter.Add(new IDOperativeByCommonID("CDR.Use", "Constraint.Milestone.ProcessStateKey", ComparisonOperator.Equals, rev.UseApplication.ProcessState.ProcessStateKey));
 
                     result = ieConstraint.Load(dbopFilter);

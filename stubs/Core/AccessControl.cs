@@ -10,15 +10,10 @@ using Welririx.Resources;
 
 namespace Welririx.Core.AccessControl
 {
-	/// <summary>What every user offers.</summary>
-	public interface IAccessUserBase
+	/// <summary>The signed-in user.</summary>
+	public interface IAccessUser
 	{
 		Employee Employee { get; }
-	}
-
-	/// <summary>The signed-in user.</summary>
-	public interface IAccessUser : IAccessUserBase
-	{
 		string UserID { get; }
 		object UserInfo { get; }
 		bool HasAccess(params string[] path);
