@@ -151,15 +151,14 @@ namespace Welririx.CDR.Use
         /// </summary>
         public Result InitializeToDoListGrid(Grid grid, IAccessUser user, StringDictionary parameters)
         {
-            Grid sourceGrid = grid;
-            sourceGrid.Columns.Clear();
-            sourceGrid.UseBindForId = true;
-            sourceGrid.MultiSelect = false;
+            grid.Columns.Clear();
+            grid.UseBindForId = true;
+            grid.MultiSelect = false;
 			// Sort column must be one of the columns added below; SUSPDT is the due date, so the
 			// earliest due review comes first.
-			sourceGrid.SortColumn = "SUSPDT";
+			grid.SortColumn = "SUSPDT";
             
-            SaveStateValue("GridID", sourceGrid.ID);
+            SaveStateValue("GridID", grid.ID);
 
             string employeeId = user.Employee.EmployeeID;
             SaveStateValue("ReviewerID", employeeId);
@@ -176,22 +175,22 @@ namespace Welririx.CDR.Use
             descColumn.Moniker = "Welririx.CDR.Use.Review";
 			
 			descColumn.Zoom = @"Welririx.CDR.Use.UseReviewViewerApplet";
-            sourceGrid.Columns.Add(descColumn);
+            grid.Columns.Add(descColumn);
 
             GridColumn addressColumn = new GridColumn("ADDRKEY", "Address", "Review.UseApplication.Address");
 			addressColumn.SourceMoniker = "Welririx.Property.AddressColumnsApplet";
 			addressColumn.SourceMode    = "Compact";
 			addressColumn.Moniker = "Welririx.CDR.Use.Review";
-			sourceGrid.Columns.Add(addressColumn);
+			grid.Columns.Add(addressColumn);
 
 
             descColumn = new GridColumn("REVIEWTYPE", "Review Type", "Review.ReviewType.Code");
             descColumn.Moniker = "Welririx.CDR.Use.Review";
-            sourceGrid.Columns.Add(descColumn);
+            grid.Columns.Add(descColumn);
 
             descColumn = new GridColumn("TYPENO", "#", "Review.ReviewTypeNumber");
             descColumn.Moniker = "Welririx.CDR.Use.Review";
-            sourceGrid.Columns.Add(descColumn);          
+            grid.Columns.Add(descColumn);          
 
             descColumn = new GridColumn("APNO", "A/P #", "Review.UseApplication.ApplicationNumber");
 			// Zooms to the application viewer by APUSEKEY, the hidden column added below; take
@@ -200,32 +199,32 @@ namespace Welririx.CDR.Use
 			descColumn.Zoom = "Welririx.CDR.Use.UseApplicationViewerApplet";
 			descColumn.Moniker = "Welririx.CDR.Use.Review";
 			descColumn.Width = 100;
-			sourceGrid.Columns.Add(descColumn);
+			grid.Columns.Add(descColumn);
 
 
 			descColumn = new GridColumn("APTYPE", "Application Type", "Review.UseApplication.ApplicationType.ApplicationType");
 			descColumn.Moniker = "Welririx.CDR.Use.Review";
-			sourceGrid.Columns.Add(descColumn);
+			grid.Columns.Add(descColumn);
 
 
             descColumn = new GridColumn("ISSDTTM", "Issued", "Review.IssuedDateTime");
             descColumn.Moniker = "Welririx.CDR.Use.Review";
-            sourceGrid.Columns.Add(descColumn);        
+            grid.Columns.Add(descColumn);        
 
 			descColumn = new GridColumn("SUSPDT", "Due Date", "Review.DueDate");
 			descColumn.Moniker = "Welririx.CDR.Use.Review";
-			sourceGrid.Columns.Add(descColumn);
+			grid.Columns.Add(descColumn);
 
 			// Hidden and kept only to carry the application key for the A/P # zoom.
 			descColumn = new GridColumn("APUSEKEY", "", "Review.UseApplication.UseApplicationKey");
 			descColumn.HideAlways = true;
 			descColumn.Moniker = "Welririx.CDR.Use.Review";
-			sourceGrid.Columns.Add(descColumn);
+			grid.Columns.Add(descColumn);
 
             // next line must use the Review IComponent InterfaceProp name KeyColumn
-            sourceGrid.KeyColumn = @"APUseReviewKEY";         
+            grid.KeyColumn = @"APUseReviewKEY";         
 
-            sourceGrid.AddData(dt);
+            grid.AddData(dt);
 
             return Result.Success;
         }

@@ -887,11 +887,6 @@ namespace Welririx.CDR.Use
 
                             if (result.IsSuccess)
                             {
-                                if (GetStateValue("IsZoomView") != null)
-                                {
-                                    bool isZoom = (bool)GetStateValue("IsZoomView");
-                                }
-
                                 IsClean = true;
 
                                 SaveStateValue("Updated", true);

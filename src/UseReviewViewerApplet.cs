@@ -1021,8 +1021,7 @@ namespace Welririx.CDR.Use
         hasAccess = false;
       }
 
-      bool Visible = hasAccess;
-      SetControlAttribute("recordResultsLink", "Visible", Visible);
+      SetControlAttribute("recordResultsLink", "Visible", hasAccess);
 
       return result;
     }
