@@ -387,7 +387,7 @@ namespace Welririx.CDR.Use
 					{
 						// This code is treated as a rejected review type and is shown on the
 						// review type field.
-						if (rslt.Code == 4238004)
+						if (rslt.Code == UseApplication.m_InvalidReviewType)
 						{
 							rslt += DisplayMessage("InvalidReviewType", "ebReviewType");
 
