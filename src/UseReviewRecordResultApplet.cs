@@ -50,10 +50,10 @@ namespace Welririx.CDR.Use
                 int Key = 0;
                 if (CompList.GetById<IReview>(m_Review) != null)
                 {
-                    IReview rkey = CompList.GetById<IReview>(m_Review);
-                    if (rkey != null)
+                    IReview review = CompList.GetById<IReview>(m_Review);
+                    if (review != null)
                     {
-                        Key = rkey.ReviewKey;
+                        Key = review.ReviewKey;
                     }
                 }
                 return Key;
@@ -723,13 +723,13 @@ namespace Welririx.CDR.Use
         public Result SaveReview(bool bUseDefault, bool bCloseProblem)
 		{
 			Result result = Result.Success;
-			IReview tempobj = (IReview)CompList.GetByID(m_Review);
+			IReview review = (IReview)CompList.GetByID(m_Review);
 			IReview ReReview = (IReview)CompList.GetByID(m_UseReReview);
 			IReviewProblem problem = (IReviewProblem)CompList.GetByID(m_UseResolutionInfo);
 
-            if (tempobj != null && ReReview != null && problem != null)
+            if (review != null && ReReview != null && problem != null)
             {
-                result += tempobj.RecordReviewResult(ReReview, problem);
+                result += review.RecordReviewResult(ReReview, problem);
 
                 if (result.IsSuccess)
                 {
@@ -1021,15 +1021,15 @@ namespace Welririx.CDR.Use
         {
             Result result = Result.Success;
 
-            IReviewType cmpReview = ((IReview)CompList.GetByID(m_Review)).ReviewType;
+            IReviewType cmpReviewType = ((IReview)CompList.GetByID(m_Review)).ReviewType;
 
-            if (cmpReview != null)
+            if (cmpReviewType != null)
             {
                 VContext.Session[SessionPopupSource] = VContext.SourceID;
 
                 result = CallChildApplet(ReviewDetailsPopupAppletMoniker,
                     new EventDelegate(OnReviewDetailPopupClosed),
-                    cmpReview.ReviewTypeKey, true);
+                    cmpReviewType.ReviewTypeKey, true);
             }
 
             return result;
@@ -1046,19 +1046,19 @@ namespace Welririx.CDR.Use
 
             if (gs != null && val.Length > 2 && val[2].ToString().Length > 0)
             {
-                bool bAllreadyExists = false;
+                bool bAlreadyExists = false;
                 int newAppDetailTypeKey = int.Parse(val[2].ToString());
                 IUseApplication app = ((IReview)CompList.GetByID(m_Review)).UseApplication;
                 foreach (IApplicationDetail cmpDetail in app.ApplicationDetails)
                 {
                     if (cmpDetail.ApplicationDetailType.ApplicationDetailTypeKey == newAppDetailTypeKey)
                     {
-                        bAllreadyExists = true;
+                        bAlreadyExists = true;
                         break;
                     }
                 }
 
-                if (!bAllreadyExists)
+                if (!bAlreadyExists)
                 {
                     IApplicationDetail cmpAppDetail = (IApplicationDetail)NewComponent(ApplicationDetailMoniker);
                     cmpAppDetail.ApplicationDetailType.ApplicationDetailTypeKey = newAppDetailTypeKey;
@@ -1086,19 +1086,19 @@ namespace Welririx.CDR.Use
 
             if (gs != null && val.Length > 2 && val[2].ToString().Length > 0)
             {
-                bool bAllreadyExists = false;
+                bool bAlreadyExists = false;
                 int newReviewDetailTypeKey = int.Parse(val[2].ToString());
                 IReview rev = (IReview)CompList.GetByID(m_Review);
                 foreach (IReviewDetail cmpDetail in rev.ReviewDetails)
                 {
                     if (cmpDetail.ReviewDetailType.ReviewDetailTypeKey == newReviewDetailTypeKey)
                     {
-                        bAllreadyExists = true;
+                        bAlreadyExists = true;
                         break;
                     }
                 }
 
-                if (!bAllreadyExists)
+                if (!bAlreadyExists)
                 {
                     IReviewDetail cmpRevDetail = (IReviewDetail)NewComponent(ReviewDetailMoniker);
                     cmpRevDetail.ReviewDetailType.ReviewDetailTypeKey = newReviewDetailTypeKey;
@@ -1239,13 +1239,13 @@ namespace Welririx.CDR.Use
 			string apType = "";
 			string revType = "";
 			string appStatus = "";
-			IReview appl = (IReview)CompList.GetByID(m_Review);
+			IReview review = (IReview)CompList.GetByID(m_Review);
 
-			if (appl != null)
+			if (review != null)
 			{
-				apType = appl.UseApplication.ApplicationType.ApplicationType;
-				revType = appl.ReviewType.Code;
-				appStatus = appl.UseApplication.UseApplicationStatus.Code;
+				apType = review.UseApplication.ApplicationType.ApplicationType;
+				revType = review.ReviewType.Code;
+				appStatus = review.UseApplication.UseApplicationStatus.Code;
 			}
 
 			if (!string.IsNullOrEmpty(apType.Trim())
@@ -1314,13 +1314,13 @@ namespace Welririx.CDR.Use
             string apType = "";
             string revType = "";
             string appStatus = "";
-            IReview appl = (IReview)CompList.GetByID(m_Review);
+            IReview review = (IReview)CompList.GetByID(m_Review);
 
-            if (appl != null)
+            if (review != null)
             {
-                apType = appl.UseApplication.ApplicationType.ApplicationType;
-                revType = appl.ReviewType.Code;
-                appStatus = appl.UseApplication.UseApplicationStatus.Code;
+                apType = review.UseApplication.ApplicationType.ApplicationType;
+                revType = review.ReviewType.Code;
+                appStatus = review.UseApplication.UseApplicationStatus.Code;
             }
 
             if (!string.IsNullOrEmpty(apType.Trim())
@@ -1388,13 +1388,13 @@ namespace Welririx.CDR.Use
             string apType = "";
             string revType = "";
             string appStatus = "";
-            IReview appl = (IReview)CompList.GetByID(m_Review);
+            IReview review = (IReview)CompList.GetByID(m_Review);
 
-            if (appl != null)
+            if (review != null)
             {
-                apType = appl.UseApplication.ApplicationType.ApplicationType;
-                revType = appl.ReviewType.Code;
-                appStatus = appl.UseApplication.UseApplicationStatus.Code;
+                apType = review.UseApplication.ApplicationType.ApplicationType;
+                revType = review.ReviewType.Code;
+                appStatus = review.UseApplication.UseApplicationStatus.Code;
             }
 
             if (!string.IsNullOrEmpty(apType.Trim())
@@ -1464,14 +1464,14 @@ namespace Welririx.CDR.Use
         private Result SetAccessFromReviewType(bool cameFromNextPrevious)
         {
             Result res = Result.Success;
-            IReview tempObj;
+            IReview review;
 
-            tempObj = (IReview)this.CompList.GetByID(m_Review);
+            review = (IReview)this.CompList.GetByID(m_Review);
 
-            if (tempObj != null)
+            if (review != null)
             {
-                string apType = tempObj.ReviewType.ApplicationType.ApplicationType;
-                string revCode = tempObj.ReviewType.Code;
+                string apType = review.ReviewType.ApplicationType.ApplicationType;
+                string revCode = review.ReviewType.Code;
 
                 if (CurrentRevType == null || CurrentRevType != (apType + "/" + revCode))
                 {
@@ -1480,7 +1480,7 @@ namespace Welririx.CDR.Use
                     res += SetAccessOnTabPanes(apType, revCode);
 
                     string accPath = "CDR/Use/Application Types/" + apType + "/Review/" + revCode + "/Record Review Results/" + "Record Review Results";
-                    string accStatus = "CDR/use/Status Codes/Review/Record Review Results/View/Status/" + tempObj.UseApplication.UseApplicationStatus.Code;
+                    string accStatus = "CDR/use/Status Codes/Review/Record Review Results/View/Status/" + review.UseApplication.UseApplicationStatus.Code;
                     bool bAccess = !this.CurrentUser.HaveAccRight(accPath, accStatus);
                     this.DisableSaveButton(bAccess);
                 }

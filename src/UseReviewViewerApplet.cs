@@ -188,7 +188,7 @@ namespace Welririx.CDR.Use
     public override Result InfoEditButtonClicked(string editID)
     {
       Result result = Result.Success;
-      IReview usr = (IReview)CompList.GetByID(m_REV);
+      IReview rev = (IReview)CompList.GetByID(m_REV);
       bool hasAcc = true;
 
       // Editing needs the update right for this application type and review code.
@@ -197,9 +197,9 @@ namespace Welririx.CDR.Use
         "CDR", 
         "Use", 
         "Application Types", 
-        usr.UseApplication.ApplicationType.ApplicationType, 
+        rev.UseApplication.ApplicationType.ApplicationType, 
         m_REV, 
-        usr.ReviewType.Code, 
+        rev.ReviewType.Code, 
         "View Review", 
         "Update"
         };
@@ -214,7 +214,7 @@ namespace Welririx.CDR.Use
         "View Review", 
         "Update", 
         "Status", 
-        usr.UseApplication.UseApplicationStatus.Code
+        rev.UseApplication.UseApplicationStatus.Code
       };
       // Both access paths are always checked. Failing either one shows a message instead of
       // entering edit mode.
@@ -261,11 +261,11 @@ namespace Welririx.CDR.Use
       // While this flag is set, InitialLoad(id) calls made during tab content loading skip the
       // tab-swap access step.
       SaveStateValue("InOriginalInitialLoad", true);
-      UseReviewViewer uravn = VContext.Page as UseReviewViewer;
-      TabPane tranTab = (TabPane)uravn.FindControl("tpReviewApplInfo");
+      UseReviewViewer viewerPage = VContext.Page as UseReviewViewer;
+      TabPane tabPane = (TabPane)viewerPage.FindControl("tpReviewApplInfo");
       // Only tab pages owned by this applet get this instance id and have their content loaded
       // here. Other pages are left to their own applets.
-      foreach (System.Web.UI.Control ctl in tranTab.Controls)
+      foreach (System.Web.UI.Control ctl in tabPane.Controls)
       {
         TabPage tpg = ctl as TabPage;
         if (tpg.Moniker == "Welririx.CDR.Use.UseReviewViewerApplet")
@@ -559,10 +559,10 @@ namespace Welririx.CDR.Use
       }
       if (result.IsSuccess)
       {
-        VisualDelegate acc = FindChild("Welririx.CDR.AssignedPlanCopyApplet");
-        if (acc != null)
+        VisualDelegate planCopy = FindChild("Welririx.CDR.AssignedPlanCopyApplet");
+        if (planCopy != null)
         {
-          result += CallChildApplet(acc, "ResetReview", ReviewKey);
+          result += CallChildApplet(planCopy, "ResetReview", ReviewKey);
         }
       }
       if (result.IsSuccess)
@@ -628,11 +628,11 @@ namespace Welririx.CDR.Use
       if (result.IsSuccess)
       {
         //setup the plan 
-        VisualDelegate acc = FindChild("Welririx.CDR.AssignedPlanCopyApplet");
-        if (acc != null)
+        VisualDelegate planCopy = FindChild("Welririx.CDR.AssignedPlanCopyApplet");
+        if (planCopy != null)
         {
           // The plan copy child is told the new review key so it shows that review's plans.
-          result += CallChildApplet(acc, "ResetReview", ReviewKey);
+          result += CallChildApplet(planCopy, "ResetReview", ReviewKey);
         }
       }
 
@@ -903,10 +903,10 @@ namespace Welririx.CDR.Use
       if (result.IsSuccess)
       {
         //setup the plan 
-        VisualDelegate acc = FindChild("Welririx.CDR.AssignedPlanCopyApplet");
-        if (acc != null)
+        VisualDelegate planCopy = FindChild("Welririx.CDR.AssignedPlanCopyApplet");
+        if (planCopy != null)
         {
-          result += CallChildApplet(acc, "ResetReview", ReviewKey);
+          result += CallChildApplet(planCopy, "ResetReview", ReviewKey);
         }
       }
       // The record-result callback runs even after a failed reload. Its result is added to the
@@ -1733,8 +1733,8 @@ namespace Welririx.CDR.Use
       string apReview = "CDR/Use/Application Types/" + apType + "/Review/" + revType + "/View Review/";
       bool isTabVisible = false;
 
-      IReview usr = (IReview)CompList.GetByID(m_REV);
-      IUseApplication ua = usr.UseApplication;
+      IReview rev = (IReview)CompList.GetByID(m_REV);
+      IUseApplication ua = rev.UseApplication;
 
       //code for new security model
       hasAccess = CurrentUser.HaveAccRight(apReview + "View Plan Copy/View Plan Copy", "CDR/Use/Status Codes/Review/View Review/View Plan Copy/View/Status/" + ua.UseApplicationStatus.Code);
@@ -1879,8 +1879,8 @@ namespace Welririx.CDR.Use
 
       bool hasAccess;
 
-      IReview usr = (IReview)CompList.GetByID(m_REV);
-      IUseApplication ua = usr.UseApplication;
+      IReview rev = (IReview)CompList.GetByID(m_REV);
+      IUseApplication ua = rev.UseApplication;
 
       // The record results menu item needs the type-specific and the status-specific right.
       hasAccess = CurrentUser.HaveAccRight(apReview + "Record Results", "CDR/Use/Status Codes/Review/View Review/Action Menu/Record Results/Status/" + ua.UseApplicationStatus.Code);
@@ -2178,17 +2178,17 @@ namespace Welririx.CDR.Use
                       {
                           if (ieConstraint.Setting != CDRConstraintsEnum.Show)
                           {
-                              EditBox nullOfPlans = (EditBox)FindControl(GetDecoratedName("ebNoOfPlans"));
+                              EditBox noOfPlans = (EditBox)FindControl(GetDecoratedName("ebNoOfPlans"));
 
-                              if (null != nullOfPlans)
+                              if (null != noOfPlans)
                               {
                                   switch (ieConstraint.Setting)
                                   {
                                       case CDRConstraintsEnum.Hidden:
-                                          nullOfPlans.Visible = false;
+                                          noOfPlans.Visible = false;
                                           break;
                                       case CDRConstraintsEnum.ReadOnly:
-                                          nullOfPlans.Enabled = false;
+                                          noOfPlans.Enabled = false;
                                           break;
                                   }
                               }
