@@ -377,7 +377,7 @@ namespace Welririx.CDR.Use
 					// Set the ScheduleDate Here - itss previously displayed in
 					// the gui as TODAY - which was never saved.  If we do this 
 					// now - Review will be scheduled for today.
-					DateTime test = objUseReview.ScheduledDateTime;
+					DateTime scheduledDateTime = objUseReview.ScheduledDateTime;
 					// The scheduler is always the current employee, whatever the form held.
 					objUseReview.ScheduledBy.EmployeeID = this.CurrentUser.Employee.EmployeeID;
 

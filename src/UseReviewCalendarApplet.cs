@@ -137,13 +137,13 @@ namespace Welririx.CDR.Use
 					aEmployees.Add(" ");
 				
 				//Use Review Component
-				IReviewCollection udappColl = (IReviewCollection) NewComponent("Welririx.CDR.Use.ReviewCollection");
+				IReviewCollection rc = (IReviewCollection) NewComponent("Welririx.CDR.Use.ReviewCollection");
 				
 				// A null component means the collection could not be created, and the method then
 				// returns Success with no items.
-				if(udappColl!= null) 
+				if(rc!= null) 
 				{
-					udappColl.Clear();
+					rc.Clear();
 
 					// Load the collection
 					DBOperativeCollection dbops = new Core.Data.DBOperativeCollection();
@@ -157,31 +157,31 @@ namespace Welririx.CDR.Use
 					if (!showCompleted) 
 						dbops.Add(new Core.Data.IDOperativeByCommonID("CDR.Use", "Review.ReviewResult.Code", Core.Data.ComparisonOperator.Equal, " "));
 		
-					r += udappColl.Load(dbops);
+					r += rc.Load(dbops);
 
 					// load the items into the collection
-					if (r.IsSuccess && udappColl.Count != 0)
+					if (r.IsSuccess && rc.Count != 0)
 					{
-						foreach (IReview udapp in udappColl)
+						foreach (IReview rec in rc)
 						{
 							// Both keys are reset on every pass because each LoadLocalString call
 							// overwrites its variable with the localized text.
 							sLocalMessage = "ReviewAssignedDailyType";
 							sLocalDescription = "ReviewAssignedDailyDesc";
 							LoadLocalString(ref sLocalMessage, sLocalMessage);
-							LoadLocalString(ref sLocalDescription, sLocalDescription, new string[] { udapp.ReviewType.Code });
+							LoadLocalString(ref sLocalDescription, sLocalDescription, new string[] { rec.ReviewType.Code });
 					
 							// The review key is used as the item key, and OnZoom and
 							// OnRescheduleItem later turn it back into an int.
-							DetailCalendarItem calendarItem = new DetailCalendarItem(udapp.ReviewKey.ToString(), udapp.DueDate, udapp.DueDate, sLocalMessage, udapp.AssignedTo.EmployeeID, sLocalDescription, udapp);
+							DetailCalendarItem calendarItem = new DetailCalendarItem(rec.ReviewKey.ToString(), rec.DueDate, rec.DueDate, sLocalMessage, rec.AssignedTo.EmployeeID, sLocalDescription, rec);
 
 							oItems.Add(calendarItem);
 						}
 
 						// set rescheduling to true
 						oItems.SetCanReschedule(true, sLocalMessage);
-					} // if (r.IsSuccess && udappColl.Count!=0)
-				} // if(udappColl!= null)
+					} // if (r.IsSuccess && rc.Count!=0)
+				} // if(rc!= null)
 			} // if (oEmployeeIds.Length > 0)	
 
 			return r;
@@ -228,33 +228,33 @@ namespace Welririx.CDR.Use
 			Result r = Result.Success;
 
 			// Load an instance of the Use Review
-			IReview rc = (IReview) NewComponent("Welririx.CDR.Use.Review");
+			IReview rec = (IReview) NewComponent("Welririx.CDR.Use.Review");
 
 			// Load the Use Review
-			rc.ReviewKey = Int32.Parse(key);				
-			r = rc.LoadByKey();
+			rec.ReviewKey = Int32.Parse(key);				
+			r = rec.LoadByKey();
 
 			if (r.IsSuccess)
 			{
 				// Apply the new emp & due date & update
-				rc.AssignedTo.EmployeeID = empid;
+				rec.AssignedTo.EmployeeID = empid;
 				// Only the date part is kept, to match the whole-day due dates the calendar
 				// filters on.
-				rc.DueDate = startDate.Date;
+				rec.DueDate = startDate.Date;
 
 				// The item is added back to the calendar only after the update succeeds. On
 				// failure the calendar is left unchanged and the failed result is returned.
-				r = rc.Update();
+				r = rec.Update();
 
 				if (r.IsSuccess)
 				{
 					string sLocalMessage = "ReviewAssignedDailyType";
 					string sLocalDescription = "ReviewAssignedDailyDesc";
 					LoadLocalString(ref sLocalMessage, sLocalMessage);
-					LoadLocalString(ref sLocalDescription, sLocalDescription, new string[] { rc.ReviewType.Code});
+					LoadLocalString(ref sLocalDescription, sLocalDescription, new string[] { rec.ReviewType.Code});
 
 					// updates calendar event
-					DetailCalendarItem updatedItem = new DetailCalendarItem(rc.ReviewKey.ToString(), rc.DueDate, rc.DueDate, sLocalMessage, rc.AssignedTo.EmployeeID, sLocalDescription, rc);
+					DetailCalendarItem updatedItem = new DetailCalendarItem(rec.ReviewKey.ToString(), rec.DueDate, rec.DueDate, sLocalMessage, rec.AssignedTo.EmployeeID, sLocalDescription, rec);
 					// The rebuilt item is marked as movable again so it can be rescheduled once
 					// more.
 					updatedItem.CanReschedule = true;

@@ -359,21 +359,21 @@ namespace Welririx.CDR.Use
                         }
 
                         result = reviewResultGroupLinkCollection.Load(oDBOColl);
-                        IReviewResult oCompList;
-                        IReviewResult test = null;
+                        IReviewResult oReviewResult;
+                        IReviewResult oFoundResult = null;
                         foreach (IReviewResultGroupLink reviewResultGroupLink in reviewResultGroupLinkCollection)
                         {
-                             oCompList = (IReviewResult)NewComponent("Welririx.CDR.Use.ReviewResult", CurrentUser);
-                            oCompList.Code=reviewResultGroupLink.ReviewResult.Code;
+                             oReviewResult = (IReviewResult)NewComponent("Welririx.CDR.Use.ReviewResult", CurrentUser);
+                            oReviewResult.Code=reviewResultGroupLink.ReviewResult.Code;
                         
-                            result += oCompList.LoadByKey();
+                            result += oReviewResult.LoadByKey();
 
                             if (result.IsSuccess && !result.IsNoDataFound)
                             {
-                                oCompCollResult.FindByKey(oCompList.Code, ref test);
-                                if (test == null)
+                                oCompCollResult.FindByKey(oReviewResult.Code, ref oFoundResult);
+                                if (oFoundResult == null)
                                 {
-                                    result = oCompCollResult.Add(oCompList);
+                                    result = oCompCollResult.Add(oReviewResult);
                                 }
                             }
 
