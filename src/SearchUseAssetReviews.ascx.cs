@@ -79,7 +79,7 @@ namespace Welririx.CDR.Use
 		{
 			this.ebPriority.TextChanged += new System.EventHandler(this.ebPriority_TextChanged);
 			this.ebReviewType.TextChanged += new System.EventHandler(this.ebReviewType_TextChanged);
-			this.ebAssignedTo.TextChanged += new System.EventHandler(this.ebWorkType_TextChanged);
+			this.ebAssignedTo.TextChanged += new System.EventHandler(this.ebAssignedTo_TextChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 
@@ -88,10 +88,9 @@ namespace Welririx.CDR.Use
 		#endregion
 
 		/// <summary>
-		/// This handler is attached to ebAssignedTo despite its name. ebSuffix_TextChanged is never
-		/// attached.
+		/// Empty handler of ebAssignedTo's TextChanged. ebSuffix_TextChanged is never attached.
 		/// </summary>
-		private void ebWorkType_TextChanged(object sender, System.EventArgs e)
+		private void ebAssignedTo_TextChanged(object sender, System.EventArgs e)
 		{
 		}
 

@@ -131,16 +131,16 @@ namespace Welririx.CDR.Use
 			// When validation fails the view stays open and Success is returned.
 			if(this.ValidatePageControls())
 			{								   
-				IReviewProblem uDini = (IReviewProblem) CompList.GetByID(m_RevProblem);
+				IReviewProblem reviewProblem = (IReviewProblem) CompList.GetByID(m_RevProblem);
 				
-				if(uDini!= null)
+				if(reviewProblem!= null)
 				{
 					// Collect the values that are returned when the view closes
-					System.DateTime dResolvedDate = uDini.ResolutionDate;
-					string sResolvedCode                = uDini.Resolution.Code;
-					string sResolvedByID               = uDini.ResolvedBy.EmployeeID;
-					string sResolvedVersion        = uDini.ResolutionVersion;
-					string sComment                        = uDini.Comments;
+					System.DateTime dResolvedDate = reviewProblem.ResolutionDate;
+					string sResolvedCode                = reviewProblem.Resolution.Code;
+					string sResolvedByID               = reviewProblem.ResolvedBy.EmployeeID;
+					string sResolvedVersion        = reviewProblem.ResolutionVersion;
+					string sComment                        = reviewProblem.Comments;
 
 					// The caller reads these values by position: date, code, resolved-by ID,
 					// version, comment.

@@ -127,9 +127,9 @@ namespace Welririx.CDR.Use
         public Result OnGroupNamePopup()
         {
             Result rs = Result.Success;
-            string strGropName = GetControlValueContaining("ebGroupName").ToString();
+            string strGroupName = GetControlValueContaining("ebGroupName").ToString();
             rs = CallChildApplet("Welririx.CDR.ApplicationGroupPopupApplet", new EventDelegate(OnGroupClosePopup), true
-                , CDRProductFamily.Use, strGropName);
+                , CDRProductFamily.Use, strGroupName);
             return rs;
         }
 
